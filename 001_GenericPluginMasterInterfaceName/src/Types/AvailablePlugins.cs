@@ -1,0 +1,46 @@
+using System;
+
+namespace GenericPluginMasterInterfaceNamespace.Types
+{
+	public class AvailablePlugins : System.Collections.CollectionBase
+	{
+		public void Add(AvailablePlugin pluginToAdd)
+		{
+			List.Add(pluginToAdd);
+		}
+
+		public void Remove(AvailablePlugin pluginToRemove)
+		{
+			List.Remove(pluginToRemove);
+		}
+
+		/// <summary>
+		/// Exact, case-sensitive path comparison that returns the first match, or null if none.
+		/// </summary>
+		public AvailablePlugin Find(string pluginNameOrPath)
+		{
+			AvailablePlugin plugin = null;
+
+			foreach(AvailablePlugin item in List)
+			{
+				if (item.AssemblyPath.Equals(pluginNameOrPath))
+				{
+					plugin = item;
+					break;
+				}
+			}
+			
+			return plugin;
+		}
+
+		public AvailablePlugin Get(int index)
+		{
+			// An out-of-range index returns null instead of throwing.
+			if (index >= 0 && index < List.Count)
+				return (AvailablePlugin)List[index];
+			else
+				return null;
+		}
+
+	} //end class file
+} //end namespace
