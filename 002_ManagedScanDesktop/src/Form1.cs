@@ -1652,7 +1652,7 @@ namespace ManagedScanDesktop {
                                 docNotes = documentDetails.Notes.ToString();
                                 try {
                                     using(new INVU.API.CallContextStore()){
-                                        plug.Instance.AddDocuments(new int[] {personID}, personType, docCategory, docSubCat, docType, docNotes, docSummary, SimsBridgeInterface.SummaryAppendOptions.NONE, doEtc, (new string[] {file}));
+                                        plug.Instance.AddDocuments(new int[] {personID}, personType, docCategory, docSubCat, docType, docNotes, docSummary, SimsBridgeInterface.SummaryAppendOptions.None, doEtc, (new string[] {file}));
                                     }
 
                                     if (dragDropFiles.ContainsKey(file)) dragDropFiles.Remove(file);

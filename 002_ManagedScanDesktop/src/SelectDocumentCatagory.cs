@@ -11,7 +11,6 @@ using SimsBridgeInterface;
 
 using WebClasses;
 
-using GenericPluginMasterInterface;
 using GenericPluginMasterInterfaceNamespace.Types;
 
 

@@ -800,17 +800,17 @@ namespace SimsBridge
                     {
                         tempSummary = "NONE GIVEN";
                     }
-                    // Append places the short date before the summary, and Prepend places it
-                    // after. For example, on 3 March Append gives "03/03/2024 Report" in a UK
-                    // culture, and Prepend gives "Report 03/03/2024". Any other option leaves the
-                    // summary unchanged.
-                    if (summaryOptions == SummaryAppendOptions.Append)
+                    // After places the short date before the summary (the summary comes after
+                    // it), and Before places it after. For example, on 3 March After gives
+                    // "03/03/2024 Report" in a UK culture, and Before gives "Report 03/03/2024".
+                    // Any other option leaves the summary unchanged.
+                    if (summaryOptions == SummaryAppendOptions.After)
                     {
                         // ToString("d") follows the current culture, so the date layout depends on
                         // the machine running the bridge.
                         tempSummary = System.DateTime.Now.ToString("d") + " " + tempSummary;
                     }
-                    else if (summaryOptions == SummaryAppendOptions.Prepend)
+                    else if (summaryOptions == SummaryAppendOptions.Before)
                     {
                         tempSummary = tempSummary + " " + System.DateTime.Now.ToString("d");
                     }

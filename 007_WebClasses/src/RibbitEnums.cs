@@ -21,6 +21,6 @@ namespace WebClasses
 		/// <summary>
 		/// Direct is the default value.
 		/// </summary>
-		Direct,AutoDetect,ManualHttpAll,Manual
+		Direct,AutoDetect,ManualHttpAll,Manual,None,UseDatabase
 	}
 }

@@ -15,7 +15,8 @@ namespace GenericPluginMasterInterfaceNamespace.Types
 		}
 
 		/// <summary>
-		/// Exact, case-sensitive path comparison that returns the first match, or null if none.
+		/// Case-sensitive comparison of the full paths, so "dir\Dlls\x.dll" and the folder scan's
+		/// "dir/\Dlls\/x.dll" match. Returns the first match, or null if none.
 		/// </summary>
 		public AvailablePlugin Find(string pluginNameOrPath)
 		{
@@ -23,7 +24,7 @@ namespace GenericPluginMasterInterfaceNamespace.Types
 
 			foreach(AvailablePlugin item in List)
 			{
-				if (item.AssemblyPath.Equals(pluginNameOrPath))
+				if (System.IO.Path.GetFullPath(item.AssemblyPath).Equals(System.IO.Path.GetFullPath(pluginNameOrPath)))
 				{
 					plugin = item;
 					break;
