@@ -1986,13 +1986,15 @@ namespace SIMSInterface
                 }
             }
 
+            // Decided once, before the loop: once the first person has set subId to their own
+            // id, every later person would otherwise be filed against the first person's id.
+            bool noSubId = subId == -1;
             for (int i = 0; i < ids.Length; i++)
             {
                 idPerson = int.Parse(ids[i]);
                 // With no SubDoc the document is filed against the person itself. It uses the
-                // "PERSON" category, and the person id stands in as the sub-entity id. This test
-                // only sees -1 while subId has not yet been set.
-                if (subId == -1)
+                // "PERSON" category, and the person id stands in as the sub-entity id.
+                if (noSubId)
                 {
                     catagory = "PERSON";
                     subId = idPerson;

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace Tests
+{
+    /// <summary>A fresh copy of the sample school for each test, named by connect.ini in the test folder.</summary>
+    static class School
+    {
+        public static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
+        public static string DataFile;
+
+        public static string Fresh()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "school-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(Base, "SampleSchool")))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            DataFile = Path.Combine(folder, "school.xml");
+            File.WriteAllText(Path.Combine(Base, "connect.ini"), "[SIMS]\r\nDataFile=" + DataFile + "\r\n");
+            return DataFile;
+        }
+
+        /// <summary>The documents filed into the data so far.</summary>
+        public static XElement[] Documents()
+        {
+            return XDocument.Load(DataFile).Root.Element("Documents").Elements().ToArray();
+        }
+
+        public static string Attachment(string name)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "-" + name);
+            File.WriteAllText(file, "attached " + name);
+            return file;
+        }
+    }
+}
