@@ -60,7 +60,7 @@ namespace ManagedScanDesktop {
             this.menuStripFormbase.Size = new System.Drawing.Size(589, 24);
             this.menuStripFormbase.TabIndex = 8;
             this.menuStripFormbase.Text = "menuStrip1";
-            this.menuStripFormbase.Resize += new System.EventHandler(this.menuStripFormbase_Resize);
+            this.Resize += new System.EventHandler(this.menuStripFormbase_Resize);
             // 
             // fileToolStripMenuItem
             // 
@@ -147,6 +147,7 @@ namespace ManagedScanDesktop {
             // 
             // toolStripStatusLabel2
             // 
+            this.toolStripStatusLabel2.AutoSize = true;
             this.toolStripStatusLabel2.Location = new System.Drawing.Point(3, 53);
             this.toolStripStatusLabel2.Name = "toolStripStatusLabel2";
             this.toolStripStatusLabel2.Size = new System.Drawing.Size(4, 14);

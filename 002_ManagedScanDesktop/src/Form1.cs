@@ -250,6 +250,7 @@ namespace ManagedScanDesktop {
                     parameters = null;
                     parametersWaiting = false;
                 }
+                Thread.Sleep(100);
             }
         }
 

@@ -229,6 +229,7 @@ namespace ManagedScanDesktop
         {
             isSetup = true;
             DocTypeString = "";
+            DocSubType = "";
             dgDocLocation.Columns.Clear();
             dgDocLocation.Columns.Add("colName", "Name");
             dgDocLocation.Columns.Add("colType", "Type");

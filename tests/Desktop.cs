@@ -1,0 +1,192 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ManagedScanDesktop;
+
+namespace Tests
+{
+    /// <summary>Reads, writes and calls the program's private members.</summary>
+    static class Private
+    {
+        const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        static Type TypeOf(object target) { return target as Type ?? target.GetType(); }
+
+        public static T Get<T>(object target, string name)
+        {
+            object instance = target is Type ? null : target;
+            for (Type type = TypeOf(target); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, All);
+                if (field != null) return (T)field.GetValue(instance);
+                PropertyInfo property = type.GetProperty(name, All);
+                if (property != null) return (T)property.GetValue(instance, null);
+            }
+            throw new MissingMemberException(TypeOf(target).Name, name);
+        }
+
+        public static void Set(object target, string name, object value)
+        {
+            TypeOf(target).GetField(name, All).SetValue(target is Type ? null : target, value);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = TypeOf(target).GetMethods(All).Single(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try
+            {
+                return method.Invoke(target is Type ? null : target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        /// <summary>Calls a click handler as the button would.</summary>
+        public static void Click(object target, string handler) { Call(target, handler, null, EventArgs.Empty); }
+    }
+
+    /// <summary>
+    /// The program's main window for the tests: one Form1 for the whole run, made on its own UI
+    /// thread as the program makes it, with config.xml in the program's data folder, the plug-ins
+    /// in Dlls\ beside the running executable, and the sample school. Modal dialogs that the
+    /// program opens are answered by Answer; message boxes are recorded in Messages.
+    /// </summary>
+    sealed class Desktop
+    {
+        public static readonly string DataFolder = Extensions.GetAppDataFolder();
+        static readonly string[] Plugins = { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "SIMSInterfaceDemo.dll", "SIMSInterfaceDemo.xml", "InvuInterfacePlugin.dll" };
+        static Desktop instance;
+
+        public Form1 Form;
+        public readonly List<string> Messages = new List<string>();
+        /// <summary>How message boxes are answered.</summary>
+        public DialogResult Reply = DialogResult.OK;
+        /// <summary>Answers a modal form other than a message box; returns true once it has.</summary>
+        public Func<Form, bool> Answer;
+
+        /// <summary>
+        /// The window, after a fresh school and a config.xml with these settings, read again as the
+        /// settings menu reads it; files are kept after upload unless the settings say otherwise.
+        /// </summary>
+        public static Desktop Start(string settings = "<demoData>0</demoData><DeleteFile>1</DeleteFile>")
+        {
+            School.Fresh();
+            File.WriteAllText(DataFolder + "config.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><simsPath>"
+                + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings + "</configuration>");
+            if (instance == null) instance = new Desktop();
+            instance.Reset();
+            return instance;
+        }
+
+        private Desktop()
+        {
+            string dlls = Path.Combine(Application.StartupPath, "Dlls");
+            Directory.CreateDirectory(dlls);
+            foreach (string plugin in Plugins) File.Copy(Path.Combine(School.Base, plugin), Path.Combine(dlls, plugin), true);
+            AppDomain.CurrentDomain.ProcessExit += delegate { Directory.Delete(dlls, true); };
+
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate { AnswerDialogs(); };
+                timer.Start();
+                Form = new Form1();
+                ready.Set();
+                Application.Run();
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            ready.WaitOne();
+        }
+
+        private readonly HashSet<Form> answering = new HashSet<Form>();
+
+        /// <summary>
+        /// Answers message boxes, and hands other modal forms to Answer, one at a time; the answer
+        /// runs after the timer's tick, so that dialogs it opens are answered in turn.
+        /// </summary>
+        private void AnswerDialogs()
+        {
+            foreach (Form dialog in new ArrayList(Application.OpenForms))
+            {
+                if (dialog.GetType().Name == "MessageBoxForm")
+                {
+                    Messages.Add(Private.Get<string>(dialog, "msgbox_text"));
+                    dialog.DialogResult = Reply;
+                }
+                else if (dialog.Modal && Answer != null && !answering.Contains(dialog))
+                {
+                    Func<Form, bool> answer = Answer;
+                    Answer = null;
+                    Form form = dialog;
+                    answering.Add(form);
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            if (!answer(form) && Answer == null) Answer = answer;
+                        }
+                        finally
+                        {
+                            answering.Remove(form);
+                        }
+                    }));
+                }
+            }
+        }
+
+        /// <summary>Runs on the UI thread and waits for it.</summary>
+        public void Run(Action action) { Form.Invoke(action); }
+
+        public T Run<T>(Func<T> function) { return (T)Form.Invoke(function); }
+
+        private void Reset()
+        {
+            Messages.Clear();
+            Reply = DialogResult.OK;
+            Answer = null;
+            Run(() =>
+            {
+                Private.Call(Form, "readConfig");
+                Private.Call(Form, "SetupPlugin");
+                Private.Get<Dictionary<string, FileInfo>>(Form, "dragDropFiles").Clear();
+                Private.Set(Form, "HaveFile", false);
+                Private.Set(Form, "DragDropBool", false);
+                Private.Set(Form, "hotFolder", false);
+                Private.Click(Form, "btnMainMenuCancel_Click");
+            });
+        }
+
+        /// <summary>Answers the next sign-in dialog with these credentials.</summary>
+        public void SignInWith(string user, string password)
+        {
+            Answer = dialog =>
+            {
+                if (!(dialog is frmLogin)) return false;
+                Private.Get<TextBox>(dialog, "tbUserName").Text = user;
+                Private.Get<TextBox>(dialog, "tbPassword").Text = password;
+                Private.Click(dialog, "btnLogin_Click");
+                return true;
+            };
+        }
+
+        /// <summary>Signs in through File > Login.</summary>
+        public void SignIn(string user = "admin")
+        {
+            SignInWith(user, user);
+            Run(() => Private.Click(Form, "mniSimsLogin_Click"));
+        }
+
+        public T Field<T>(string name) { return Run(() => Private.Get<T>(Form, name)); }
+    }
+}
