@@ -63,8 +63,24 @@ namespace Tests
         public static readonly string DataFolder = Extensions.GetAppDataFolder();
         static readonly string[] Plugins = { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "SIMSInterfaceDemo.dll", "SIMSInterfaceDemo.xml", "InvuInterfacePlugin.dll" };
         static Desktop instance;
+        static readonly string config = DataFolder + "config.xml";
+        static readonly string dlls = Path.Combine(Application.StartupPath, "Dlls");
+        /// <summary>The config.xml that was there before the tests, put back by Stop.</summary>
+        static string saved;
+
+        /// <summary>Puts back the config.xml that was there before, and removes the plug-ins.</summary>
+        public static void Stop()
+        {
+            if (saved == null) return;
+            if (saved != "") File.WriteAllText(config, saved);
+            else File.Delete(config);
+            saved = null;
+            Directory.Delete(dlls, true);
+        }
 
         public Form1 Form;
+        /// <summary>The files attached when the window was made, from the command line.</summary>
+        public List<string> StartupAttachments;
         public readonly List<string> Messages = new List<string>();
         /// <summary>How message boxes are answered.</summary>
         public DialogResult Reply = DialogResult.OK;
@@ -75,23 +91,23 @@ namespace Tests
         /// The window, after a fresh school and a config.xml with these settings, read again as the
         /// settings menu reads it; files are kept after upload unless the settings say otherwise.
         /// </summary>
-        public static Desktop Start(string settings = "<demoData>0</demoData><DeleteFile>1</DeleteFile>")
+        public static Desktop Start(string settings = "<demoData>0</demoData><DeleteFile>1</DeleteFile>", string user = "admin")
         {
+            if (saved == null) saved = File.Exists(config) ? File.ReadAllText(config) : "";
+            Directory.CreateDirectory(dlls);
+            foreach (string plugin in Plugins) File.Copy(Path.Combine(School.Base, plugin), Path.Combine(dlls, plugin), true);
             School.Fresh();
-            File.WriteAllText(DataFolder + "config.xml", "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><simsPath>"
+            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><simsPath>"
                 + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings + "</configuration>");
             if (instance == null) instance = new Desktop();
             instance.Reset();
+            if (user != null) instance.SignIn(user);
+            instance.Messages.Clear();
             return instance;
         }
 
         private Desktop()
         {
-            string dlls = Path.Combine(Application.StartupPath, "Dlls");
-            Directory.CreateDirectory(dlls);
-            foreach (string plugin in Plugins) File.Copy(Path.Combine(School.Base, plugin), Path.Combine(dlls, plugin), true);
-            AppDomain.CurrentDomain.ProcessExit += delegate { Directory.Delete(dlls, true); };
-
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
@@ -100,6 +116,7 @@ namespace Tests
                 timer.Tick += delegate { AnswerDialogs(); };
                 timer.Start();
                 Form = new Form1();
+                StartupAttachments = Private.Get<Dictionary<string, FileInfo>>(Form, "dragDropFiles").Keys.ToList();
                 ready.Set();
                 Application.Run();
             });
@@ -107,6 +124,9 @@ namespace Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             ready.WaitOne();
+            SignInWith("admin", "admin");
+            Run(() => Form.Show());
+            while (Run(() => Private.Get<bool>(Form, "loginBool")) == false) Thread.Sleep(100);
         }
 
         private readonly HashSet<Form> answering = new HashSet<Form>();
@@ -157,6 +177,7 @@ namespace Tests
             Answer = null;
             Run(() =>
             {
+                Private.Set(Form, "configurationInformation", new Extensions.ConfigurationInformation());
                 Private.Call(Form, "readConfig");
                 Private.Call(Form, "SetupPlugin");
                 Private.Get<Dictionary<string, FileInfo>>(Form, "dragDropFiles").Clear();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -9,12 +10,51 @@ using Xunit;
 
 namespace Tests
 {
-    public class ProgramTests
+    /// <summary>The program's jobs, driven through Form1 as a user drives them.</summary>
+    public class ProgramTests : IDisposable
     {
+        public void Dispose() { Desktop.Stop(); }
+
+        Desktop desktop;
+
+        T Part<T>(string name) { return desktop.Field<T>(name); }
+
+        string Panel() { return desktop.Field<object>("visiblepanel").ToString(); }
+
+        void Next() { desktop.Run(() => Private.Click(desktop.Form, "btnNext_Click")); }
+
+        void Attach(string file)
+        {
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+            desktop.Run(() => Private.Call(desktop.Form, "Form1_DragDrop", desktop.Form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+        }
+
+        void Destination(string button)
+        {
+            SelectDestination destinations = Part<SelectDestination>("selectdestination");
+            desktop.Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, button), EventArgs.Empty));
+        }
+
+        /// <summary>Selects the rows of a grid whose column has one of the values.</summary>
+        void Select(object control, string grid, string column, params string[] values)
+        {
+            desktop.Run(() =>
+            {
+                foreach (DataGridViewRow row in Private.Get<DataGridView>(control, grid).Rows)
+                    row.Selected = values.Contains(row.Cells[column].Value.ToString());
+            });
+        }
+
+        void People(params int[] ids) { Select(Part<SelectPerson>("selectPerson"), "dgPeople", "PersonID", ids.Select(i => i.ToString()).ToArray()); }
+
+        void Category(string code) { Select(Part<SelectDocumentCatagory>("selectDocumentCatagory"), "dgDocLocation", desktop.Run(() => Part<SelectDocumentCatagory>("selectDocumentCatagory").DisplayingSubCatagories) ? "colID" : "colName", code); }
+
+        void Summary(string text) { desktop.Run(() => Private.Get<TextBox>(Part<DocumentDetails>("documentDetails"), "tbSummary").Text = text); }
+
         [Fact]
         public void SignInIsRefusedWithTheReasonThenOpensTheDestinations()
         {
-            Desktop desktop = Desktop.Start();
+            desktop = Desktop.Start();
             desktop.Answer = dialog =>
             {
                 if (!(dialog is frmLogin)) return false;
@@ -27,11 +67,172 @@ namespace Tests
             desktop.Run(() => Private.Click(desktop.Form, "mniSimsLogin_Click"));
 
             Assert.Equal("Login failed: the user name or password is not valid.", desktop.Messages[0]);
-            SelectDestination destinations = desktop.Field<SelectDestination>("selectdestination");
+            SelectDestination destinations = Part<SelectDestination>("selectdestination");
             Assert.Equal("Riverside Academy", desktop.Run(() => Private.Get<Label>(destinations, "lblSchoolName").Text));
             Assert.True(desktop.Run(() => Private.Get<Button>(destinations, "btnStudent").Enabled));
             Assert.False(desktop.Run(() => Private.Get<Button>(destinations, "btnStaff").Enabled));
             Assert.False(desktop.Run(() => Private.Get<Button>(destinations, "btnContact").Enabled));
+        }
+
+        [Fact]
+        public void FilesAnAttachedDocumentAgainstAPupilsRecord()
+        {
+            desktop = Desktop.Start();
+            Attach(School.Attachment("inhaler.pdf"));
+            Destination("btnStudent");
+            Assert.Equal("Person", Panel());
+            People(1001);
+            Next();
+            Assert.Equal("Documentarea", Panel());
+            Category("STUDMEDCND");
+            Next();
+            Category("11");
+            Next();
+            Assert.Equal("Details", Panel());
+            Summary("Inhaler plan");
+            Next();
+
+            Assert.Contains("Document(s) uploaded sucessfully", desktop.Messages);
+            XElement document = School.Documents().Single();
+            Assert.Equal("PERSON:1001", (string)document.Attribute("MainEntity"));
+            Assert.Equal("STUDMEDCND:11", (string)document.Attribute("SubEntity"));
+            Assert.Equal("Inhaler plan", (string)document.Attribute("Summary"));
+            Assert.Equal("LET", (string)document.Attribute("Type"));
+        }
+
+        [Fact]
+        public void BackAndMainMenuMoveBetweenTheScreens()
+        {
+            desktop = Desktop.Start();
+            Destination("btnStudent");
+            People(1002);
+            Next();
+            Category("STUDMEDCND");
+            Next();
+            desktop.Run(() => Private.Click(desktop.Form, "btnBack_Click"));
+            Assert.False(desktop.Run(() => Part<SelectDocumentCatagory>("selectDocumentCatagory").DisplayingSubCatagories));
+            desktop.Run(() => Private.Click(desktop.Form, "btnBack_Click"));
+            Assert.Equal("Person", Panel());
+            desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
+            Assert.Equal("Destination", Panel());
+            Assert.Empty(desktop.Run(() => Part<SelectPerson>("selectPerson").PersonIDs));
+        }
+
+        [Fact]
+        public void FilesAGeneralDocumentForEachSelectedPupilAndForStaffContactsAndAgents()
+        {
+            desktop = Desktop.Start();
+            string letter = School.Attachment("letter.pdf");
+            Attach(letter);
+            Destination("btnStudent");
+            desktop.Run(() => Private.Click(desktop.Form, "btnSelectAll_Click"));
+            Next();
+            Assert.Equal("Details", Panel());
+            Next();
+
+            foreach (string destination in new[] { "btnStaff", "btnContact", "btnAgent" })
+            {
+                desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
+                Attach(letter);
+                Destination(destination);
+                desktop.Run(() => Private.Click(desktop.Form, "btnSelectAll_Click"));
+                Next();
+                Next();
+            }
+
+            string[] filed = School.Documents().Select(d => (string)d.Attribute("SubEntity")).ToArray();
+            Assert.Equal(new[] { "PERSON:1001", "PERSON:1002", "PERSON:1003", "PERSON:3001", "PERSON:3002", "PERSON:2001", "PERSON:2002", "PERSON:2003", "PERSON:2004", "PERSON:4001", "PERSON:4002" }, filed);
+        }
+
+        [Fact]
+        public void DemoModeUsesTheDemoSchoolAndFilesIntoTheDemoData()
+        {
+            desktop = Desktop.Start("<demoData>1</demoData><DeleteFile>1</DeleteFile>", "anyone");
+            string demoData = Path.Combine(Path.GetDirectoryName(typeof(SIMSInterfaceDemo.DemoBridge).Assembly.Location), "SIMSInterfaceDemo.xml");
+            int filed = XDocument.Load(demoData).Root.Elements("Document").Count();
+            Assert.Equal("Demo School (demo data)", desktop.Run(() => Private.Get<Label>(Part<SelectDestination>("selectdestination"), "lblSchoolName").Text));
+
+            Attach(School.Attachment("hayfever.pdf"));
+            Destination("btnStudent");
+            People(1);
+            Next();
+            Category("STUDMEDCND");
+            Next();
+            Category("1");
+            Next();
+            Next();
+
+            XElement document = XDocument.Load(demoData).Root.Elements("Document").Last();
+            Assert.Equal(filed + 1, document.Parent.Elements("Document").Count());
+            Assert.Equal("STUDMEDCND", (string)document.Attribute("Category"));
+            Assert.Equal("1", (string)document.Attribute("Sub"));
+        }
+
+        [Fact]
+        public void SettingsShowAndSaveTheConfiguration()
+        {
+            desktop = Desktop.Start("<DeleteFile>2</DeleteFile><allowScans>1</allowScans><DealerName>Dealer Ltd</DealerName>");
+            desktop.Answer = dialog =>
+            {
+                Assert.Equal(2, Private.Get<ComboBox>(dialog, "ddlDeleteFile").SelectedIndex);
+                Assert.True(Private.Get<CheckBox>(dialog, "cbAllowScans").Checked);
+                Private.Get<CheckBox>(dialog, "cbMinimizeTray").Checked = true;
+                Private.Get<TextBox>(dialog, "tbHotFolder").Text = "/tmp/hot";
+                Private.Get<Button>(dialog, "btnSaveSettings").PerformClick();
+                return true;
+            };
+            desktop.Run(() => Private.Click(desktop.Form, "mniSettings_Click"));
+
+            XElement config = XDocument.Load(Desktop.DataFolder + "config.xml").Root;
+            Assert.Equal("1", (string)config.Element("MinimizeToTray"));
+            Assert.Equal("/tmp/hot", (string)config.Element("hotFolderPath"));
+            Assert.Equal("2", (string)config.Element("DeleteFile"));
+            Assert.Equal("1", (string)config.Element("allowScans"));
+        }
+
+        [Fact]
+        public void MinimisingIsHandledForTheTrayAndDoubleClickBringsTheWindowBack()
+        {
+            desktop = Desktop.Start("<MinimizeToTray>1</MinimizeToTray><DeleteFile>1</DeleteFile>");
+            // Minimising needs a window manager, which Xvfb alone lacks: check that the window's
+            // Resize, which minimising raises, reaches the handler.
+            Delegate resize = desktop.Run(() => Private.Get<System.ComponentModel.EventHandlerList>(desktop.Form, "Events")[Private.Get<object>(typeof(Control), Type.GetType("Mono.Runtime") != null ? "ResizeEvent" : "EventResize")]);
+            Assert.Contains("menuStripFormbase_Resize", resize.GetInvocationList().Select(d => d.Method.Name));
+
+            desktop.Run(() =>
+            {
+                desktop.Form.Visible = false;
+                Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible = true;
+                Private.Click(desktop.Form, "notifyIcon1_DoubleClick");
+            });
+            Assert.True(desktop.Run(() => desktop.Form.Visible));
+            Assert.False(desktop.Run(() => Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible));
+        }
+
+        [Fact]
+        public void AboutShowsTheVersionAndTheDealer()
+        {
+            desktop = Desktop.Start("<DealerName>Acme Education</DealerName><DealerPhone>01632 960000</DealerPhone><DeleteFile>1</DeleteFile>");
+            string product = null, dealer = null;
+            desktop.Answer = dialog =>
+            {
+                product = Private.Get<Label>(dialog, "lblProduct").Text;
+                dealer = Private.Get<Label>(dialog, "lblDealer").Text;
+                dialog.Close();
+                return true;
+            };
+            desktop.Run(() => Private.Click(desktop.Form, "mniAbout_Click"));
+            Assert.Contains("Version " + Application.ProductVersion, product);
+            Assert.Contains("Acme Education", dealer);
+            Assert.Contains("01632 960000", dealer);
+        }
+
+        [Fact]
+        public void StartAttachesTheFilesNamedOnTheCommandLine()
+        {
+            desktop = Desktop.Start();
+            // The window was made in this process, whose command line is the test host's.
+            Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Select(a => new FileInfo(a).FullName), desktop.StartupAttachments);
         }
     }
 }
