@@ -211,7 +211,7 @@ namespace ManagedScanDesktop {
             if (arguments.Length > 1) {
                 for (int i = 1; i < arguments.Length; i++) {
                     string filePath = arguments[i];
-                    OutputDragDrop(filePath);
+                    if (filePath.ToLower() != "/minimize") OutputDragDrop(filePath);
                 }
             }
 
