@@ -571,8 +571,8 @@ namespace ManagedScanDesktop {
         }
 
         private void invuLogin(string domain, string EncryptedUsername, string EncryptedPassword) {
-            string username = EncDec.Decrypt(EncryptedUsername, "");
-            string password = EncDec.Decrypt(EncryptedPassword, "");
+            string username = EncDec.Decrypt(EncryptedUsername, "ENCRYPTION_KEY_PLACEHOLDER");
+            string password = EncDec.Decrypt(EncryptedPassword, "ENCRYPTION_KEY_PLACEHOLDER");
             bool failedToInitialize = false;
 
             try {

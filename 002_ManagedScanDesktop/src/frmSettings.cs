@@ -144,8 +144,8 @@ namespace ManagedScanDesktop
             //Decrypt if required
             if (encrypted)
             {
-                username = EncDec.Decrypt(EncryptedUsername, "");
-                password = EncDec.Decrypt(EncryptedPassword, "");
+                username = EncDec.Decrypt(EncryptedUsername, "ENCRYPTION_KEY_PLACEHOLDER");
+                password = EncDec.Decrypt(EncryptedPassword, "ENCRYPTION_KEY_PLACEHOLDER");
             }
 
             try
