@@ -81,6 +81,23 @@ namespace Tests
         public Form1 Form;
         /// <summary>The files attached when the window was made, from the command line.</summary>
         public List<string> StartupAttachments;
+        /// <summary>The hot folder of the window's start, its right-click menu then, and whether a file was waiting.</summary>
+        public string StartupHotFolder;
+        public List<string> StartupMenu;
+        public bool StartupHaveFile;
+
+        /// <summary>The right-click menu: each item's text, and a file's own items after it as "text > item".</summary>
+        public List<string> Menu()
+        {
+            List<string> menu = new List<string>();
+            foreach (ToolStripItem item in Private.Get<ContextMenuStrip>(Form, "contextMenuBase").Items)
+            {
+                if (item is ToolStripSeparator) continue;
+                menu.Add(item.Text);
+                foreach (ToolStripItem sub in ((ToolStripMenuItem)item).DropDownItems) menu.Add(item.Text + " > " + sub.Text);
+            }
+            return menu;
+        }
         public readonly List<string> Messages = new List<string>();
         /// <summary>How message boxes are answered.</summary>
         public DialogResult Reply = DialogResult.OK;
@@ -99,15 +116,23 @@ namespace Tests
             School.Fresh();
             File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><simsPath>"
                 + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings + "</configuration>");
-            if (instance == null) instance = new Desktop();
+            if (instance == null) instance = new Desktop(settings);
             instance.Reset();
             if (user != null) instance.SignIn(user);
             instance.Messages.Clear();
             return instance;
         }
 
-        private Desktop()
+        /// <summary>
+        /// Makes the window with a hot folder that holds one file and is scanned at start, and
+        /// records what the window offers at start.
+        /// </summary>
+        private Desktop(string settings)
         {
+            StartupHotFolder = Path.Combine(Path.GetTempPath(), "hot-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(StartupHotFolder);
+            File.WriteAllText(Path.Combine(StartupHotFolder, "waiting.pdf"), "waiting");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("</configuration>", "<hotFolderPath>" + StartupHotFolder + "</hotFolderPath><HotFolderStart>1</HotFolderStart></configuration>"));
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
@@ -117,6 +142,8 @@ namespace Tests
                 timer.Start();
                 Form = new Form1();
                 StartupAttachments = Private.Get<Dictionary<string, FileInfo>>(Form, "dragDropFiles").Keys.ToList();
+                StartupMenu = Menu();
+                StartupHaveFile = Private.Get<bool>(Form, "HaveFile") && Private.Get<bool>(Form, "hotFolder");
                 ready.Set();
                 Application.Run();
             });
@@ -184,6 +211,7 @@ namespace Tests
                 Private.Set(Form, "HaveFile", false);
                 Private.Set(Form, "DragDropBool", false);
                 Private.Set(Form, "hotFolder", false);
+                Private.Call(Form, "PopulateContextMenu");
                 Private.Click(Form, "btnMainMenuCancel_Click");
             });
         }

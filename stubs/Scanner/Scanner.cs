@@ -39,9 +39,11 @@ namespace ManagedScanDesktop
             if (destinationType == "tif")
             {
                 using (Bitmap page = new Bitmap(850, 1100))
+                using (MemoryStream tif = new MemoryStream())
                 {
                     using (Graphics g = Graphics.FromImage(page)) g.Clear(Color.White);
-                    page.Save(file, ImageFormat.Tiff);
+                    page.Save(tif, ImageFormat.Tiff);
+                    File.WriteAllBytes(file, tif.ToArray());
                 }
             }
             else

@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ManagedScanDesktop;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Scanning, the hot folder, dropped files, and what happens to a file after upload.</summary>
+    public class FilesTests : IDisposable
+    {
+        readonly string hot = Path.Combine(Path.GetTempPath(), "hot-" + Guid.NewGuid().ToString("N"));
+        Desktop desktop;
+
+        public FilesTests() { Directory.CreateDirectory(hot); }
+
+        public void Dispose() { Desktop.Stop(); }
+
+        string HotFile(string name)
+        {
+            string file = Path.Combine(hot, name);
+            File.WriteAllText(file, name);
+            return file;
+        }
+
+        void Drop(string file)
+        {
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+            desktop.Run(() => Private.Call(desktop.Form, "Form1_DragDrop", desktop.Form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+        }
+
+        /// <summary>Goes to the details of a general document for pupil 1002.</summary>
+        void ToDetails()
+        {
+            SelectDestination destinations = desktop.Field<SelectDestination>("selectdestination");
+            desktop.Run(() =>
+            {
+                Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, "btnStudent"), EventArgs.Empty);
+                foreach (DataGridViewRow row in Private.Get<DataGridView>(desktop.Field<SelectPerson>("selectPerson"), "dgPeople").Rows)
+                    row.Selected = row.Cells["PersonID"].Value.ToString() == "1002";
+                Private.Click(desktop.Form, "btnNext_Click");
+                foreach (DataGridViewRow row in Private.Get<DataGridView>(desktop.Field<SelectDocumentCatagory>("selectDocumentCatagory"), "dgDocLocation").Rows)
+                    row.Selected = row.Cells[0].Value.ToString() == "PERSON";
+                Private.Click(desktop.Form, "btnNext_Click");
+            });
+        }
+
+        void Upload() { desktop.Run(() => Private.Click(desktop.Form, "btnNext_Click")); }
+
+        string NextText() { return desktop.Run(() => Private.Get<Button>(desktop.Form, "btnNext").Text); }
+
+        string[] Filed() { return School.Documents().Select(d => Path.GetFileName((string)d.Attribute("File")).Substring(2)).ToArray(); }
+
+        /// <summary>Clicks a file's item in the right-click menu.</summary>
+        void MenuClick(string file, string item, string handler)
+        {
+            desktop.Run(() =>
+            {
+                foreach (ToolStripItem entry in Private.Get<ContextMenuStrip>(desktop.Form, "contextMenuBase").Items)
+                    if (entry.Text == file)
+                        foreach (ToolStripItem sub in ((ToolStripMenuItem)entry).DropDownItems)
+                            if (sub.Text == item) { Private.Call(desktop.Form, handler, sub, EventArgs.Empty); return; }
+            });
+        }
+
+        [Fact]
+        public void HotFolderFilesAreOfferedAtStart()
+        {
+            desktop = Desktop.Start();
+            Assert.True(desktop.StartupHaveFile);
+            Assert.Equal(new[] { "Hot Folder Files", "waiting.pdf", "waiting.pdf > View File", "waiting.pdf > Delete File" }, desktop.StartupMenu.Take(4));
+        }
+
+        [Fact]
+        public void HotFolderDeleteAsksThenRemovesTheFileFromDiskAndMenu()
+        {
+            string letter = HotFile("letter.pdf");
+            desktop = Desktop.Start("<hotFolderPath>" + hot + "</hotFolderPath><DeleteFile>1</DeleteFile>");
+            desktop.Reply = DialogResult.Cancel;
+            MenuClick("letter.pdf", "Delete File", "delete_Click");
+            Assert.Equal("Are you sure you want to delete letter.pdf?", desktop.Messages.Single());
+            Assert.True(File.Exists(letter));
+
+            desktop.Reply = DialogResult.OK;
+            MenuClick("letter.pdf", "Delete File", "delete_Click");
+            Assert.False(File.Exists(letter));
+            Assert.Empty(desktop.Run(() => desktop.Menu()));
+        }
+
+        [Fact]
+        public void DroppedFilesAreListedAndRemoveOnlyTakesThemOffTheList()
+        {
+            desktop = Desktop.Start();
+            string letter = School.Attachment("letter.pdf"), report = School.Attachment("report.pdf");
+            Drop(letter);
+            Drop(report);
+            string[] names = { Path.GetFileName(letter), Path.GetFileName(report) };
+            Assert.Equal(new[] { "Dropped Files", names[0], names[0] + " > View File", names[0] + " > Remove File", names[1], names[1] + " > View File", names[1] + " > Remove File" }, desktop.Run(() => desktop.Menu()));
+            Assert.True(desktop.Run(() => desktop.Form.IsfileAttached()));
+
+            MenuClick(names[0], "Remove File", "remove_Click");
+            Assert.Equal(new[] { "Dropped Files", names[1], names[1] + " > View File", names[1] + " > Remove File" }, desktop.Run(() => desktop.Menu()));
+            Assert.True(File.Exists(letter));
+            MenuClick(names[1], "Remove File", "remove_Click");
+            Assert.False(desktop.Run(() => desktop.Form.IsfileAttached()));
+        }
+
+        [Fact]
+        public void SeveralPendingFilesAreChosenInTheFilesFoundDialog()
+        {
+            string waiting = HotFile("waiting.pdf");
+            desktop = Desktop.Start("<hotFolderPath>" + hot + "</hotFolderPath><DeleteFile>0</DeleteFile>");
+            string dropped = School.Attachment("dropped.pdf");
+            Drop(dropped);
+            ToDetails();
+            string[] offered = null;
+            desktop.Answer = dialog =>
+            {
+                CheckedListBox files = ((frmFilesFound)dialog).clbSelectFilesFound;
+                offered = files.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                files.SetItemChecked(1, true);
+                dialog.DialogResult = DialogResult.OK;
+                return true;
+            };
+            Upload();
+            Assert.Equal(new[] { waiting, dropped }, offered);
+            Assert.Equal(new[] { Path.GetFileName(dropped) }, Filed());
+            Assert.False(File.Exists(dropped));
+            Assert.Equal("Upload Again", NextText());
+
+            Drop(School.Attachment("second.pdf"));
+            desktop.Answer = dialog =>
+            {
+                dialog.DialogResult = DialogResult.OK;
+                return true;
+            };
+            Upload();
+            Assert.Contains("No files were selected.", desktop.Messages);
+            Assert.Single(Filed());
+        }
+
+        [Fact]
+        public void AfterUploadTheFileIsDeletedAsTheDeleteOptionSays()
+        {
+            desktop = Desktop.Start("<DeleteFile>2</DeleteFile><ReturnToMenu>1</ReturnToMenu>");
+            string kept = School.Attachment("kept.pdf");
+            Drop(kept);
+            ToDetails();
+            desktop.Reply = DialogResult.No;
+            Upload();
+            Assert.Contains("Would you like to delete the document \"" + Path.GetFileName(kept) + "\"?", desktop.Messages);
+            Assert.True(File.Exists(kept));
+            Assert.Equal("Destination", desktop.Field<object>("visiblepanel").ToString());
+
+            string deleted = School.Attachment("deleted.pdf");
+            Drop(deleted);
+            ToDetails();
+            desktop.Reply = DialogResult.Yes;
+            Upload();
+            Assert.False(File.Exists(deleted));
+
+            desktop = Desktop.Start("<DeleteFile>0</DeleteFile>");
+            string yes = School.Attachment("yes.pdf");
+            Drop(yes);
+            ToDetails();
+            Upload();
+            Assert.False(File.Exists(yes));
+            Assert.Equal("Upload", NextText());
+            Assert.Equal("Details", desktop.Field<object>("visiblepanel").ToString());
+        }
+
+        [Fact]
+        public void ScanningFilesABlankPageAndDeletesItWithoutAsking()
+        {
+            desktop = Desktop.Start("<allowScans>1</allowScans><DeleteFile>2</DeleteFile><destinationType>tif</destinationType>");
+            ToDetails();
+            Assert.Equal("Scan", NextText());
+            Upload();
+            string scanned = Filed().Single();
+            Assert.EndsWith(".tif", scanned);
+            Assert.DoesNotContain(desktop.Messages, m => m.StartsWith("Would you like to delete"));
+            Assert.False(File.Exists(Desktop.DataFolder + "Temp/" + scanned));
+            Assert.Equal("Scan Again", NextText());
+
+            desktop.Run(() => Private.Get<Scanner>(desktop.Form, "scanner").SelectScanner());
+            Assert.Equal("Source: " + Scanner.Source, desktop.Messages.Last());
+        }
+    }
+}
