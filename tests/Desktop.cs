@@ -61,12 +61,26 @@ namespace Tests
     sealed class Desktop
     {
         public static readonly string DataFolder = Extensions.GetAppDataFolder();
-        static readonly string[] Plugins = { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "SIMSInterfaceDemo.dll", "SIMSInterfaceDemo.xml", "InvuInterfacePlugin.dll" };
+        static readonly string[] PluginFiles = { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "SIMSInterfaceDemo.dll", "SIMSInterfaceDemo.xml", "InvuInterfacePlugin.dll" };
         static Desktop instance;
         static readonly string config = DataFolder + "config.xml";
         static readonly string dlls = Path.Combine(Application.StartupPath, "Dlls");
         /// <summary>The config.xml that was there before the tests, put back by Stop.</summary>
         static string saved;
+
+        /// <summary>Copies the plug-ins that the program loads into a Dlls folder.</summary>
+        public static void Plugins(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            foreach (string plugin in PluginFiles) File.Copy(Path.Combine(School.Base, plugin), Path.Combine(folder, plugin), true);
+        }
+
+        /// <summary>Writes config.xml with these settings, keeping the one that was there for Stop.</summary>
+        public static void WriteConfig(string settings)
+        {
+            if (saved == null) saved = File.Exists(config) ? File.ReadAllText(config) : "";
+            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration>" + settings + "</configuration>");
+        }
 
         /// <summary>Puts back the config.xml that was there before, and removes the plug-ins.</summary>
         public static void Stop()
@@ -75,7 +89,7 @@ namespace Tests
             if (saved != "") File.WriteAllText(config, saved);
             else File.Delete(config);
             saved = null;
-            Directory.Delete(dlls, true);
+            if (Directory.Exists(dlls)) Directory.Delete(dlls, true);
         }
 
         public Form1 Form;
@@ -110,12 +124,9 @@ namespace Tests
         /// </summary>
         public static Desktop Start(string settings = "<demoData>0</demoData><DeleteFile>1</DeleteFile>", string user = "admin")
         {
-            if (saved == null) saved = File.Exists(config) ? File.ReadAllText(config) : "";
-            Directory.CreateDirectory(dlls);
-            foreach (string plugin in Plugins) File.Copy(Path.Combine(School.Base, plugin), Path.Combine(dlls, plugin), true);
+            Plugins(dlls);
             School.Fresh();
-            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><simsPath>"
-                + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings + "</configuration>");
+            WriteConfig("<simsPath>" + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings);
             if (instance == null) instance = new Desktop(settings);
             instance.Reset();
             if (user != null) instance.SignIn(user);

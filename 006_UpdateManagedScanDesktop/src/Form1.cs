@@ -9,6 +9,7 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Diagnostics;
 using System.Collections;
+using Extension = ManagedScanDesktop.Extensions;
 
 
 
@@ -42,7 +43,7 @@ namespace UpdateManagedScanDesktop
         private string GetAppDataFolder()
         {
             // CommonApplicationData is per-machine, so every Windows user shares one config.xml.
-            var appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Contoso Software\\Scan Desktop";
+            var appDataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Fabrikam Imaging\\Scan Desktop";
 
             // Creation failures are swallowed and the path is returned anyway. Later loads then
             // fail if the folder is missing.
@@ -379,7 +380,7 @@ namespace UpdateManagedScanDesktop
                 // Exit only posts the shutdown and returns, so the app below is still started.
                 Application.Exit();
 
-                Process.Start(System.Windows.Forms.Application.StartupPath + "\\" + exeName);
+                Process.Start(Path.GetFullPath(System.Windows.Forms.Application.StartupPath + "\\" + exeName));
             }
         }
 
@@ -473,7 +474,7 @@ namespace UpdateManagedScanDesktop
                 MessageBox.Show("Update Complete!");
                 try
                 {
-                    Process.Start(System.Windows.Forms.Application.StartupPath + "\\" + exeName);
+                    Process.Start(Path.GetFullPath(System.Windows.Forms.Application.StartupPath + "\\" + exeName));
                 }
                 catch (Exception ex)
                 {
