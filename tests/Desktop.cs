@@ -127,7 +127,7 @@ namespace Tests
             Plugins(dlls);
             School.Fresh();
             WriteConfig("<simsPath>" + Path.GetDirectoryName(School.DataFile) + "</simsPath>" + settings);
-            if (instance == null) instance = new Desktop(settings);
+            if (instance == null) instance = new Desktop();
             instance.Reset();
             if (user != null) instance.SignIn(user);
             instance.Messages.Clear();
@@ -138,12 +138,13 @@ namespace Tests
         /// Makes the window with a hot folder that holds one file and is scanned at start, and
         /// records what the window offers at start.
         /// </summary>
-        private Desktop(string settings)
+        private Desktop()
         {
             StartupHotFolder = Path.Combine(Path.GetTempPath(), "hot-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(StartupHotFolder);
             File.WriteAllText(Path.Combine(StartupHotFolder, "waiting.pdf"), "waiting");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("</configuration>", "<hotFolderPath>" + StartupHotFolder + "</hotFolderPath><HotFolderStart>1</HotFolderStart></configuration>"));
+            string settings = File.ReadAllText(config);
+            File.WriteAllText(config, settings.Replace("</configuration>", "<hotFolderPath>" + StartupHotFolder + "</hotFolderPath><HotFolderStart>1</HotFolderStart></configuration>"));
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
@@ -162,9 +163,10 @@ namespace Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             ready.WaitOne();
+            File.WriteAllText(config, settings);
             SignInWith("admin", "admin");
             Run(() => Form.Show());
-            while (Run(() => Private.Get<bool>(Form, "loginBool")) == false) Thread.Sleep(100);
+            for (int i = 0; i < 600 && !Run(() => Private.Get<bool>(Form, "loginBool")); i++) Thread.Sleep(100);
         }
 
         private readonly HashSet<Form> answering = new HashSet<Form>();
@@ -203,10 +205,16 @@ namespace Tests
             }
         }
 
-        /// <summary>Runs on the UI thread and waits for it.</summary>
-        public void Run(Action action) { Form.Invoke(action); }
+        /// <summary>Runs on the UI thread and waits for it; a dialog left unanswered fails the test after a minute.</summary>
+        public void Run(Action action) { Run<object>(() => { action(); return null; }); }
 
-        public T Run<T>(Func<T> function) { return (T)Form.Invoke(function); }
+        public T Run<T>(Func<T> function)
+        {
+            if (!Form.InvokeRequired) return function();
+            IAsyncResult result = Form.BeginInvoke(function);
+            if (!result.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("The program's window is waiting, most likely on an unanswered dialog.");
+            return (T)Form.EndInvoke(result);
+        }
 
         private void Reset()
         {
