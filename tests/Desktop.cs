@@ -256,5 +256,37 @@ namespace Tests
         }
 
         public T Field<T>(string name) { return Run(() => Private.Get<T>(Form, name)); }
+
+        /// <summary>Drops a file onto the window.</summary>
+        public void Drop(string file)
+        {
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
+            Run(() => Private.Call(Form, "Form1_DragDrop", Form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+        }
+
+        /// <summary>Clicks a destination button, such as "btnStudent".</summary>
+        public void Destination(string button)
+        {
+            SelectDestination destinations = Field<SelectDestination>("selectdestination");
+            Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, button), EventArgs.Empty));
+        }
+
+        /// <summary>Selects the rows of a panel's grid whose column holds one of the values.</summary>
+        public void Select(string panel, string grid, string column, params string[] values)
+        {
+            Run(() =>
+            {
+                foreach (DataGridViewRow row in Private.Get<DataGridView>(Private.Get<object>(Form, panel), grid).Rows)
+                    row.Selected = values.Contains(row.Cells[column].Value.ToString());
+            });
+        }
+
+        /// <summary>Selects people by id in the person panel.</summary>
+        public void People(params int[] ids) { Select("selectPerson", "dgPeople", "PersonID", ids.Select(i => i.ToString()).ToArray()); }
+
+        /// <summary>Selects a category, or a record once the records are shown, by its code or id.</summary>
+        public void Category(string code) { Select("selectDocumentCatagory", "dgDocLocation", Field<SelectDocumentCatagory>("selectDocumentCatagory").DisplayingSubCatagories ? "colID" : "colName", code); }
+
+        public void Next() { Run(() => Private.Click(Form, "btnNext_Click")); }
     }
 }

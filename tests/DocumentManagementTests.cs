@@ -40,27 +40,19 @@ namespace Tests
 
         static void Upload(Desktop desktop, string destination, int person, string category, string record)
         {
-            string file = School.Attachment("upload.pdf");
-            desktop.Run(() => Private.Call(desktop.Form, "OutputDragDrop", file));
-            SelectDestination destinations = desktop.Field<SelectDestination>("selectdestination");
-            desktop.Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, destination), EventArgs.Empty));
-            desktop.Run(() =>
+            desktop.Drop(School.Attachment("upload.pdf"));
+            desktop.Destination(destination);
+            desktop.People(person);
+            desktop.Next();
+            foreach (string choice in new[] { category, record })
             {
-                foreach (DataGridViewRow row in Private.Get<DataGridView>(desktop.Field<SelectPerson>("selectPerson"), "dgPeople").Rows)
-                    row.Selected = row.Cells["PersonID"].Value.ToString() == person.ToString();
-                Private.Click(desktop.Form, "btnNext_Click");
-                SelectDocumentCatagory categories = Private.Get<SelectDocumentCatagory>(desktop.Form, "selectDocumentCatagory");
-                foreach (string choice in new[] { category, record })
-                {
-                    if (choice == null) continue;
-                    foreach (DataGridViewRow row in Private.Get<DataGridView>(categories, "dgDocLocation").Rows)
-                        row.Selected = row.Cells[0].Value.ToString() == choice;
-                    Private.Click(desktop.Form, "btnNext_Click");
-                }
-                Private.Get<TextBox>(desktop.Field<DocumentDetails>("documentDetails"), "tbSummary").Text = "Care plan";
-                Private.Click(desktop.Form, "btnNext_Click");
-                Private.Click(desktop.Form, "btnMainMenuCancel_Click");
-            });
+                if (choice == null) continue;
+                desktop.Category(choice);
+                desktop.Next();
+            }
+            desktop.Run(() => Private.Get<TextBox>(desktop.Field<DocumentDetails>("documentDetails"), "tbSummary").Text = "Care plan");
+            desktop.Next();
+            desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
         }
 
         [Fact]

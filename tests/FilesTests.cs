@@ -26,29 +26,15 @@ namespace Tests
             return file;
         }
 
-        void Drop(string file)
-        {
-            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
-            desktop.Run(() => Private.Call(desktop.Form, "Form1_DragDrop", desktop.Form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
-        }
-
         /// <summary>Goes to the details of a general document for pupil 1002.</summary>
         void ToDetails()
         {
-            SelectDestination destinations = desktop.Field<SelectDestination>("selectdestination");
-            desktop.Run(() =>
-            {
-                Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, "btnStudent"), EventArgs.Empty);
-                foreach (DataGridViewRow row in Private.Get<DataGridView>(desktop.Field<SelectPerson>("selectPerson"), "dgPeople").Rows)
-                    row.Selected = row.Cells["PersonID"].Value.ToString() == "1002";
-                Private.Click(desktop.Form, "btnNext_Click");
-                foreach (DataGridViewRow row in Private.Get<DataGridView>(desktop.Field<SelectDocumentCatagory>("selectDocumentCatagory"), "dgDocLocation").Rows)
-                    row.Selected = row.Cells[0].Value.ToString() == "PERSON";
-                Private.Click(desktop.Form, "btnNext_Click");
-            });
+            desktop.Destination("btnStudent");
+            desktop.People(1002);
+            desktop.Next();
+            desktop.Category("PERSON");
+            desktop.Next();
         }
-
-        void Upload() { desktop.Run(() => Private.Click(desktop.Form, "btnNext_Click")); }
 
         string NextText() { return desktop.Run(() => Private.Get<Button>(desktop.Form, "btnNext").Text); }
 
@@ -95,8 +81,8 @@ namespace Tests
         {
             desktop = Desktop.Start();
             string letter = School.Attachment("letter.pdf"), report = School.Attachment("report.pdf");
-            Drop(letter);
-            Drop(report);
+            desktop.Drop(letter);
+            desktop.Drop(report);
             string[] names = { Path.GetFileName(letter), Path.GetFileName(report) };
             Assert.Equal(new[] { "Dropped Files", names[0], names[0] + " > View File", names[0] + " > Remove File", names[1], names[1] + " > View File", names[1] + " > Remove File" }, desktop.Run(() => desktop.Menu()));
             Assert.True(desktop.Run(() => desktop.Form.IsfileAttached()));
@@ -114,7 +100,7 @@ namespace Tests
             string waiting = HotFile("waiting.pdf");
             desktop = Desktop.Start("<hotFolderPath>" + hot + "</hotFolderPath><DeleteFile>0</DeleteFile>");
             string dropped = School.Attachment("dropped.pdf");
-            Drop(dropped);
+            desktop.Drop(dropped);
             ToDetails();
             string[] offered = null;
             desktop.Answer = dialog =>
@@ -125,19 +111,19 @@ namespace Tests
                 dialog.DialogResult = DialogResult.OK;
                 return true;
             };
-            Upload();
+            desktop.Next();
             Assert.Equal(new[] { waiting, dropped }, offered);
             Assert.Equal(new[] { Path.GetFileName(dropped) }, Filed());
             Assert.False(File.Exists(dropped));
             Assert.Equal("Upload Again", NextText());
 
-            Drop(School.Attachment("second.pdf"));
+            desktop.Drop(School.Attachment("second.pdf"));
             desktop.Answer = dialog =>
             {
                 dialog.DialogResult = DialogResult.OK;
                 return true;
             };
-            Upload();
+            desktop.Next();
             Assert.Contains("No files were selected.", desktop.Messages);
             Assert.Single(Filed());
         }
@@ -147,26 +133,26 @@ namespace Tests
         {
             desktop = Desktop.Start("<DeleteFile>2</DeleteFile><ReturnToMenu>1</ReturnToMenu>");
             string kept = School.Attachment("kept.pdf");
-            Drop(kept);
+            desktop.Drop(kept);
             ToDetails();
             desktop.Reply = DialogResult.No;
-            Upload();
+            desktop.Next();
             Assert.Contains("Would you like to delete the document \"" + Path.GetFileName(kept) + "\"?", desktop.Messages);
             Assert.True(File.Exists(kept));
             Assert.Equal("Destination", desktop.Field<object>("visiblepanel").ToString());
 
             string deleted = School.Attachment("deleted.pdf");
-            Drop(deleted);
+            desktop.Drop(deleted);
             ToDetails();
             desktop.Reply = DialogResult.Yes;
-            Upload();
+            desktop.Next();
             Assert.False(File.Exists(deleted));
 
             desktop = Desktop.Start("<DeleteFile>0</DeleteFile>");
             string yes = School.Attachment("yes.pdf");
-            Drop(yes);
+            desktop.Drop(yes);
             ToDetails();
-            Upload();
+            desktop.Next();
             Assert.False(File.Exists(yes));
             Assert.Equal("Upload", NextText());
             Assert.Equal("Details", desktop.Field<object>("visiblepanel").ToString());
@@ -178,7 +164,7 @@ namespace Tests
             desktop = Desktop.Start("<allowScans>1</allowScans><DeleteFile>2</DeleteFile><destinationType>tif</destinationType>");
             ToDetails();
             Assert.Equal("Scan", NextText());
-            Upload();
+            desktop.Next();
             string scanned = Filed().Single();
             Assert.EndsWith(".tif", scanned);
             Assert.DoesNotContain(desktop.Messages, m => m.StartsWith("Would you like to delete"));

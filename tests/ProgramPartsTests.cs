@@ -26,9 +26,8 @@ namespace Tests
         public void PersonListFiltersSearchAndSelection()
         {
             Desktop desktop = Desktop.Start();
-            SelectDestination destinations = desktop.Field<SelectDestination>("selectdestination");
             SelectPerson people = desktop.Field<SelectPerson>("selectPerson");
-            desktop.Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, "btnStudent"), EventArgs.Empty));
+            desktop.Destination("btnStudent");
             DataGridView grid = desktop.Run(() => Private.Get<DataGridView>(people, "dgPeople"));
             ComboBox status = desktop.Run(() => Private.Get<ComboBox>(people, "cbStatus"));
             TextBox search = desktop.Run(() => Private.Get<TextBox>(people, "tbSearch"));
@@ -50,7 +49,7 @@ namespace Tests
             Assert.False(desktop.Run(() => Private.Get<Button>(desktop.Form, "btnNext").Enabled));
 
             desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
-            desktop.Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, "btnStaff"), EventArgs.Empty));
+            desktop.Destination("btnStaff");
             Assert.Equal("David", desktop.Run(() => people.tblStaff.Select("PersonID = '3001'")[0]["Forename"]));
         }
 

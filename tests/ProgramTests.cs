@@ -21,34 +21,6 @@ namespace Tests
 
         string Panel() { return desktop.Field<object>("visiblepanel").ToString(); }
 
-        void Next() { desktop.Run(() => Private.Click(desktop.Form, "btnNext_Click")); }
-
-        void Attach(string file)
-        {
-            DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
-            desktop.Run(() => Private.Call(desktop.Form, "Form1_DragDrop", desktop.Form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
-        }
-
-        void Destination(string button)
-        {
-            SelectDestination destinations = Part<SelectDestination>("selectdestination");
-            desktop.Run(() => Private.Call(destinations, "btnDestination_Click", Private.Get<Button>(destinations, button), EventArgs.Empty));
-        }
-
-        /// <summary>Selects the rows of a grid whose column has one of the values.</summary>
-        void Select(object control, string grid, string column, params string[] values)
-        {
-            desktop.Run(() =>
-            {
-                foreach (DataGridViewRow row in Private.Get<DataGridView>(control, grid).Rows)
-                    row.Selected = values.Contains(row.Cells[column].Value.ToString());
-            });
-        }
-
-        void People(params int[] ids) { Select(Part<SelectPerson>("selectPerson"), "dgPeople", "PersonID", ids.Select(i => i.ToString()).ToArray()); }
-
-        void Category(string code) { Select(Part<SelectDocumentCatagory>("selectDocumentCatagory"), "dgDocLocation", desktop.Run(() => Part<SelectDocumentCatagory>("selectDocumentCatagory").DisplayingSubCatagories) ? "colID" : "colName", code); }
-
         void Summary(string text) { desktop.Run(() => Private.Get<TextBox>(Part<DocumentDetails>("documentDetails"), "tbSummary").Text = text); }
 
         [Fact]
@@ -78,19 +50,19 @@ namespace Tests
         public void FilesAnAttachedDocumentAgainstAPupilsRecord()
         {
             desktop = Desktop.Start();
-            Attach(School.Attachment("inhaler.pdf"));
-            Destination("btnStudent");
+            desktop.Drop(School.Attachment("inhaler.pdf"));
+            desktop.Destination("btnStudent");
             Assert.Equal("Person", Panel());
-            People(1001);
-            Next();
+            desktop.People(1001);
+            desktop.Next();
             Assert.Equal("Documentarea", Panel());
-            Category("STUDMEDCND");
-            Next();
-            Category("11");
-            Next();
+            desktop.Category("STUDMEDCND");
+            desktop.Next();
+            desktop.Category("11");
+            desktop.Next();
             Assert.Equal("Details", Panel());
             Summary("Inhaler plan");
-            Next();
+            desktop.Next();
 
             Assert.Contains("Document(s) uploaded sucessfully", desktop.Messages);
             XElement document = School.Documents().Single();
@@ -104,11 +76,11 @@ namespace Tests
         public void BackAndMainMenuMoveBetweenTheScreens()
         {
             desktop = Desktop.Start();
-            Destination("btnStudent");
-            People(1002);
-            Next();
-            Category("STUDMEDCND");
-            Next();
+            desktop.Destination("btnStudent");
+            desktop.People(1002);
+            desktop.Next();
+            desktop.Category("STUDMEDCND");
+            desktop.Next();
             desktop.Run(() => Private.Click(desktop.Form, "btnBack_Click"));
             Assert.False(desktop.Run(() => Part<SelectDocumentCatagory>("selectDocumentCatagory").DisplayingSubCatagories));
             desktop.Run(() => Private.Click(desktop.Form, "btnBack_Click"));
@@ -123,21 +95,21 @@ namespace Tests
         {
             desktop = Desktop.Start();
             string letter = School.Attachment("letter.pdf");
-            Attach(letter);
-            Destination("btnStudent");
+            desktop.Drop(letter);
+            desktop.Destination("btnStudent");
             desktop.Run(() => Private.Click(desktop.Form, "btnSelectAll_Click"));
-            Next();
+            desktop.Next();
             Assert.Equal("Details", Panel());
-            Next();
+            desktop.Next();
 
             foreach (string destination in new[] { "btnStaff", "btnContact", "btnAgent" })
             {
                 desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
-                Attach(letter);
-                Destination(destination);
+                desktop.Drop(letter);
+                desktop.Destination(destination);
                 desktop.Run(() => Private.Click(desktop.Form, "btnSelectAll_Click"));
-                Next();
-                Next();
+                desktop.Next();
+                desktop.Next();
             }
 
             string[] filed = School.Documents().Select(d => (string)d.Attribute("SubEntity")).ToArray();
@@ -152,15 +124,15 @@ namespace Tests
             int filed = XDocument.Load(demoData).Root.Elements("Document").Count();
             Assert.Equal("Demo School (demo data)", desktop.Run(() => Private.Get<Label>(Part<SelectDestination>("selectdestination"), "lblSchoolName").Text));
 
-            Attach(School.Attachment("hayfever.pdf"));
-            Destination("btnStudent");
-            People(1);
-            Next();
-            Category("STUDMEDCND");
-            Next();
-            Category("1");
-            Next();
-            Next();
+            desktop.Drop(School.Attachment("hayfever.pdf"));
+            desktop.Destination("btnStudent");
+            desktop.People(1);
+            desktop.Next();
+            desktop.Category("STUDMEDCND");
+            desktop.Next();
+            desktop.Category("1");
+            desktop.Next();
+            desktop.Next();
 
             XElement document = XDocument.Load(demoData).Root.Elements("Document").Last();
             Assert.Equal(filed + 1, document.Parent.Elements("Document").Count());
