@@ -21,7 +21,6 @@ namespace ManagedScanDesktop
         private Button btnAddKey;
         private Button btnCancel;
 
-        private SqlConnection conn;
         private bool loginBool;
         private bool demoData;
         private AvailablePlugin plug;
@@ -29,7 +28,6 @@ namespace ManagedScanDesktop
         public AuthenticationAddKey(SqlConnection Conn, bool loginbool, bool DemoData)
         {
             InitializeComponent();
-            conn = Conn;
             loginBool = loginbool;
             demoData = DemoData;
         }

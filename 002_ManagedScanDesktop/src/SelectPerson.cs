@@ -37,13 +37,9 @@ namespace ManagedScanDesktop
         public DataTable tblStaff;
         public DataTable tblContacts;
         public DataTable tblAgents;
-        private DataTable tblPupils;
 
         private readonly List<int> personIDs = new List<int>();
         private AvailablePlugin plug;
-        private Scanner scanner;
-        private SqlConnection conn;
-        private bool demoData;
         private int personType;
         private bool pupils;
         private bool loading;
@@ -117,9 +113,6 @@ namespace ManagedScanDesktop
         {
             loading = true;
             personType = PersonType;
-            scanner = Scanner;
-            demoData = DemoData;
-            conn = Conn;
             plug = Plug;
             pupils = personType == 3 || personType == 4;
             foreach (ComboBox box in new[] { cbStatus, cbRegGroup, cbYearGroup, cbHouse }) box.Visible = pupils;
@@ -181,7 +174,7 @@ namespace ManagedScanDesktop
                     people = tblStaff = Named(plug.Instance.GetStaff(), "PersonID", "Surname", "Forename", "Title", "Code");
                     break;
                 default:
-                    people = tblPupils = Named(plug.Instance.GetPupils((string)cbStatus.SelectedValue), "PersonID", "Surname", "Forename", "Admission No", "RegGroup", "YearGroup", "House");
+                    people = Named(plug.Instance.GetPupils((string)cbStatus.SelectedValue), "PersonID", "Surname", "Forename", "Admission No", "RegGroup", "YearGroup", "House");
                     break;
             }
             dgPeople.DataSource = new DataView(people);

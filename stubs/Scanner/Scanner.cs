@@ -21,11 +21,9 @@ namespace ManagedScanDesktop
         /// <summary>"tif" or "pdf".</summary>
         public string destinationType = "pdf";
 
-        private IntPtr owner;
-
+        /// <summary>The window handle parents a device's own dialogs; the stand-in has none.</summary>
         public Scanner(IntPtr hwnd)
         {
-            owner = hwnd;
         }
 
         public void SelectScanner()
