@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -50,6 +51,36 @@ namespace Tests
 
         /// <summary>Calls a click handler as the button would.</summary>
         public static void Click(object target, string handler) { Call(target, handler, null, EventArgs.Empty); }
+    }
+
+    /// <summary>The test host (Host\Program.cs) as a process of its own, and the processes started from a file.</summary>
+    static class Host
+    {
+        /// <summary>Starts the host in this folder, the program with program set, else the updater; message boxes' texts go to messages.</summary>
+        public static Process Start(string folder, string arguments, string messages, bool program)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "Host.exe") + "\" " + arguments) { UseShellExecute = false };
+            start.EnvironmentVariables["HOST_MESSAGES"] = messages;
+            if (program) start.EnvironmentVariables["HOST_PROGRAM"] = "1";
+            return Process.Start(start);
+        }
+
+        /// <summary>The running processes whose command line names this file.</summary>
+        public static List<Process> Running(string file)
+        {
+            List<Process> found = new List<Process>();
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                if (!int.TryParse(Path.GetFileName(dir), out pid)) continue;
+                try
+                {
+                    if (File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(file)) found.Add(Process.GetProcessById(pid));
+                }
+                catch (Exception) { }
+            }
+            return found;
+        }
     }
 
     /// <summary>

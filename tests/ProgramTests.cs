@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ManagedScanDesktop;
@@ -162,23 +164,80 @@ namespace Tests
             Assert.Equal("1", (string)config.Element("allowScans"));
         }
 
+        /// <summary>Minimises the window, as its minimise button does, until it is hidden in the tray.</summary>
+        void Minimise()
+        {
+            // The window manager may still be starting: minimising is asked for again until it is done.
+            for (int i = 0; i < 100 && desktop.Run(() => desktop.Form.Visible); i++)
+            {
+                if (i % 10 == 0) desktop.Run(() => desktop.Form.WindowState = FormWindowState.Minimized);
+                Thread.Sleep(100);
+            }
+            Assert.False(desktop.Run(() => desktop.Form.Visible));
+            Assert.True(desktop.Run(() => Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible));
+        }
+
+        /// <summary>Whether the window is shown and restored, and stays so.</summary>
+        bool Restored()
+        {
+            Func<bool> restored = () => desktop.Run(() => desktop.Form.Visible && desktop.Form.WindowState == FormWindowState.Normal);
+            for (int i = 0; i < 50 && !restored(); i++) Thread.Sleep(100);
+            Thread.Sleep(500);
+            return restored();
+        }
+
         [Fact]
-        public void MinimisingIsHandledForTheTrayAndDoubleClickBringsTheWindowBack()
+        public void MinimisingHidesTheWindowInTheTrayAndDoubleClickOrAHandedFileShowsItAgain()
         {
             desktop = Desktop.Start("<MinimizeToTray>1</MinimizeToTray><DeleteFile>1</DeleteFile>");
-            // Minimising needs a window manager, which Xvfb alone lacks: check that the window's
-            // Resize, which minimising raises, reaches the handler.
-            Delegate resize = desktop.Run(() => Private.Get<System.ComponentModel.EventHandlerList>(desktop.Form, "Events")[Private.Get<object>(typeof(Control), Type.GetType("Mono.Runtime") != null ? "ResizeEvent" : "EventResize")]);
-            Assert.Contains("menuStripFormbase_Resize", resize.GetInvocationList().Select(d => d.Method.Name));
-
-            desktop.Run(() =>
+            // Minimising needs a window manager, as a desktop has one.
+            Process windowManager = Process.Start(new ProcessStartInfo("openbox") { UseShellExecute = false });
+            try
             {
-                desktop.Form.Visible = false;
-                Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible = true;
-                Private.Click(desktop.Form, "notifyIcon1_DoubleClick");
-            });
-            Assert.True(desktop.Run(() => desktop.Form.Visible));
-            Assert.False(desktop.Run(() => Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible));
+                Minimise();
+                desktop.Run(() => Private.Click(desktop.Form, "notifyIcon1_DoubleClick"));
+                Assert.True(Restored());
+                Assert.False(desktop.Run(() => Private.Get<NotifyIcon>(desktop.Form, "notifyIcon1").Visible));
+
+                Minimise();
+                string file = School.Attachment("handed.pdf");
+                Form1.ProcessParameters(new[] { file });
+                Assert.True(Restored());
+                Assert.Contains(file, desktop.Field<Dictionary<string, FileInfo>>("dragDropFiles").Keys);
+            }
+            finally
+            {
+                windowManager.Kill();
+            }
+        }
+
+        [Fact]
+        public void FirstRunSavesTheSettingsThenRestartsIntoTheSignIn()
+        {
+            Desktop.Plugins(Path.Combine(School.Base, "Dlls"));
+            School.Fresh();
+            Desktop.WriteConfig("<simsPath>" + Path.GetDirectoryName(School.DataFile) + "</simsPath><demoData>0</demoData><FirstRun/>");
+            string messages = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            File.WriteAllText(messages, "");
+            Process first = Host.Start(School.Base, "", messages, true);
+            try
+            {
+                Assert.True(first.WaitForExit(60000));
+                for (int i = 0; i < 600 && !File.ReadAllText(messages).Contains("Signed in"); i++) Thread.Sleep(100);
+                string[] shown = File.ReadAllLines(messages);
+                Assert.Equal("Please configure BITS Managed Scan Desktop for first time use.", shown[0]);
+                Assert.Equal("Callisto Managed Scan Desktop will now restart for your changes to take effect.", shown[1]);
+                Assert.Equal("Signed in", shown.Last());
+                XElement config = XDocument.Load(Desktop.DataFolder + "config.xml").Root;
+                Assert.Null(config.Element("FirstRun"));
+                Assert.Equal("1", (string)config.Element("MinimizeToTray"));
+            }
+            finally
+            {
+                foreach (Process host in Host.Running(Path.Combine(School.Base, "Host.exe"))) host.Kill();
+                File.Delete(messages);
+                Directory.Delete(Path.Combine(School.Base, "Dlls"), true);
+            }
         }
 
         [Fact]

@@ -51,28 +51,14 @@ namespace Tests
         }
 
         /// <summary>The program processes started from the test's program folder.</summary>
-        List<Process> Programs()
-        {
-            List<Process> found = new List<Process>();
-            foreach (string dir in Directory.GetDirectories("/proc"))
-            {
-                int pid;
-                if (!int.TryParse(Path.GetFileName(dir), out pid)) continue;
-                try
-                {
-                    if (File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(app + "/ManagedScanDesktop.exe")) found.Add(Process.GetProcessById(pid));
-                }
-                catch (Exception) { }
-            }
-            return found;
-        }
+        List<Process> Programs() { return Host.Running(app + "/ManagedScanDesktop.exe"); }
 
         /// <summary>Runs the updater with these arguments and returns the messages it showed.</summary>
         string[] Run(string arguments)
         {
             string messages = Path.Combine(app, Guid.NewGuid().ToString("N"));
             File.WriteAllText(messages, "");
-            Process updater = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(app, "UpdaterHost.exe") + "\" " + arguments + " --messages " + messages) { UseShellExecute = false });
+            Process updater = Host.Start(app, arguments, messages, false);
             Assert.True(updater.WaitForExit(60000));
             for (int i = 0; i < 100 && Programs().Count == 0; i++) System.Threading.Thread.Sleep(100);
             return File.ReadAllLines(messages);

@@ -873,11 +873,23 @@ namespace ManagedScanDesktop {
         }
 
         private void ShowFormFromMinimized() {
+            ShowNormal();
             this.Visible = true;
             notifyIcon1.Visible = false;
             Process instance = Process.GetCurrentProcess();
             HandleRunningInstance(instance);
             if (!loginBool) Login();
+        }
+
+        /// <summary>
+        /// Shows and restores the window, as HandleRunningInstance does on Windows. Under Mono its User32 calls do
+        /// nothing, and showing a minimised window raises Resize while it is still minimised, which would hide it again.
+        /// </summary>
+        private void ShowNormal() {
+            this.Resize -= menuStripFormbase_Resize;
+            this.Visible = true;
+            this.WindowState = FormWindowState.Normal;
+            this.Resize += menuStripFormbase_Resize;
         }
 
         private void mniEnterSerial_Click(object sender, EventArgs e) {
@@ -1270,7 +1282,11 @@ namespace ManagedScanDesktop {
                     configurationInformation = settingsFrm.configurationInformation;
                     writeConfig();
                     MessageBox.Show("Callisto Managed Scan Desktop will now restart for your changes to take effect.", "Settings Saved.", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    // Under Mono, Restart in this constructor leaves this process running with a dead window, and the
+                    // new start would hand over to it: the single-instance port is freed first, and this process ends.
+                    SingletonController.Cleanup();
                     Application.Restart();
+                    Environment.Exit(0);
                 }
             } catch (Exception) {
             }
@@ -2385,6 +2401,7 @@ namespace ManagedScanDesktop {
                     btnNext.Text = "Upload";
                 }
                 HandleRunningInstance(process);
+                if (Created) ShowNormal();
                 if (visiblepanel != CurrentPanel.Destination && visiblepanel != CurrentPanel.Startup) {
                     if (MessageBox.Show("New file(s) received. Would you like to go back to the main menu?", "File Receieved", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes) {
                         UpdatePanel(Direction.Mainmenu);

@@ -34,9 +34,9 @@ namespace UpdateManagedScanDesktop
         }
 
         /// <summary>
-        /// Accept carries DialogResult.OK. Resetting it to None on an empty path keeps the dialog
-        /// open. In demo mode the box is disabled and the dialog closes with selectedSimsPath left
-        /// null.
+        /// Closes the dialog with OK unless a path is needed and empty. Under Mono a button's
+        /// DialogResult closes the dialog before its Click runs, so Accept carries none and the
+        /// result is set here. In demo mode the box is disabled and selectedSimsPath stays null.
         /// </summary>
         private void accept_Click(object sender, EventArgs e)
         {
@@ -52,8 +52,10 @@ namespace UpdateManagedScanDesktop
                         "To use Managed Scan Desktop with demo mode disabled SIMS .Net is required. To continue with initial setup please enter the location of your SIMS .Net folder!",
                         "User Input Required", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.DialogResult = DialogResult.None;
+                    return;
                 }
             }
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>
