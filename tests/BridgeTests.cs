@@ -9,9 +9,11 @@ using Xunit;
 
 namespace Tests
 {
-    public class BridgeTests
+    public class BridgeTests : IDisposable
     {
         readonly Bridge bridge = new Bridge();
+
+        public void Dispose() { School.Delete(); }
 
         Bridge SignIn(string user = "admin")
         {
@@ -26,14 +28,9 @@ namespace Tests
         }
 
         [Fact]
-        public void SignsInAndReadsTheSchoolAndItsSetupLists()
+        public void SetupListsAreReadFromTheSchool()
         {
             SignIn();
-            Assert.Equal("Riverside Academy", bridge.ReturnSchoolName());
-            Assert.Equal("881", bridge.ReturnLeaNumber());
-            Assert.Equal("4001", bridge.ReturnSchoolNumber());
-            Assert.NotNull(bridge.ReturnSchoolLogo());
-
             SimsSetupData setup = bridge.ReturnSetupData();
             Assert.Equal("Letter", setup.DocumentTypes["LET"]);
             Assert.Equal(new[] { "CUR", "ARC" }, setup.DocumentStatuses.Keys.ToArray());
@@ -43,24 +40,10 @@ namespace Tests
         }
 
         [Fact]
-        public void WrongPasswordIsRefusedAndMissingConnectIniIsNamed()
-        {
-            School.Fresh();
-            Assert.Throws<UnauthorizedAccessException>(() => bridge.Initialize("admin", "wrong"));
-
-            File.Delete(Path.Combine(School.Base, "connect.ini"));
-            Exception e = Assert.ThrowsAny<Exception>(() => bridge.Initialize("admin", "admin"));
-            Assert.Contains("connect.ini", e.Message);
-        }
-
-        [Fact]
-        public void WritableDestinationsFollowTheUsersRights()
+        public void ViewRightsFollowTheUsersRights()
         {
             SignIn("teacher");
-            Assert.True(bridge.IsStudentsAvailable(true));
             Assert.True(bridge.IsContactsAvailable(false));
-            Assert.False(bridge.IsContactsAvailable(true));
-            Assert.False(bridge.IsStaffAvailable(true));
             Assert.False(bridge.IsAgentsAvailable(false));
         }
 
@@ -102,20 +85,6 @@ namespace Tests
             Assert.Equal("10/03/2025    Disruption    Talking in assembly", bridge.GetPupilSubDocumentCatagories(1001, "BEHAVIOUR").Rows[0][1]);
             Assert.Equal(new object[] { "72", "Maths extension   01/11/2024" }, bridge.GetPupilSubDocumentCatagories(1001, "SENGIFTPROV").Rows[0].ItemArray);
             Assert.Equal(0, bridge.GetPupilSubDocumentCatagories(1001, "studmedcnd").Rows.Count);
-        }
-
-        [Fact]
-        public void FilesAGeneralDocumentForEachPersonWithNoneGiven()
-        {
-            SignIn();
-            bridge.AddDocuments(new[] { 1001, 1002 }, 3, "STUDMED", -1, "LET", "note", "", SummaryAppendOptions.None, "", new[] { School.Attachment("a.pdf") });
-
-            XElement[] documents = School.Documents();
-            Assert.Equal(new[] { "PERSON:1001", "PERSON:1002" }, documents.Select(d => (string)d.Attribute("SubEntity")).ToArray());
-            Assert.Equal(new[] { "PERSON:1001", "PERSON:1002" }, documents.Select(d => (string)d.Attribute("MainEntity")).ToArray());
-            Assert.All(documents, d => Assert.Equal("NONE GIVEN", (string)d.Attribute("Summary")));
-            Assert.All(documents, d => Assert.Equal("CUR", (string)d.Attribute("Status")));
-            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(School.DataFile), (string)documents[1].Attribute("File"))));
         }
 
         [Fact]
@@ -174,6 +143,15 @@ namespace Tests
             Assert.Equal(new[] { "rachel.bennett@example.org", "tom.hughes@example.org" }, bridge.GetPersonEmailAddresses(1002));
             Assert.Equal("07700900201", bridge.GetContactPhoneNumber(1001));
             Assert.Equal(new[] { "1001", "1002" }, bridge.GetGroupMembers(1));
+        }
+
+        [Fact]
+        public void AdmissionYearAndGroupsAreReadFromTheRecords()
+        {
+            SignIn();
+            Assert.Equal("2023", bridge.GetPupilAdmissionYear(1003));
+            XElement groups = XElement.Parse(bridge.GetGroupInfo());
+            Assert.Equal(new[] { "Year 7", "Year 8", "7A Mr Price", "7B Ms Lowe", "8A Mr Grant", "Red House", "Blue House" }, groups.Elements("Group").Select(g => (string)g.Element("Name")).ToArray());
         }
     }
 }

@@ -113,9 +113,10 @@ namespace Tests
             File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration>" + settings + "</configuration>");
         }
 
-        /// <summary>Puts back the config.xml that was there before, and removes the plug-ins.</summary>
+        /// <summary>Puts back the config.xml that was there before, and removes the plug-ins and the schools.</summary>
         public static void Stop()
         {
+            School.Delete();
             if (saved == null) return;
             if (saved != "") File.WriteAllText(config, saved);
             else File.Delete(config);
@@ -124,10 +125,7 @@ namespace Tests
         }
 
         public Form1 Form;
-        /// <summary>The files attached when the window was made, from the command line.</summary>
-        public List<string> StartupAttachments;
-        /// <summary>The hot folder of the window's start, its right-click menu then, and whether a file was waiting.</summary>
-        public string StartupHotFolder;
+        /// <summary>The right-click menu at the window's start with a file in the hot folder, and whether the file was waiting.</summary>
         public List<string> StartupMenu;
         public bool StartupHaveFile;
 
@@ -171,11 +169,11 @@ namespace Tests
         /// </summary>
         private Desktop()
         {
-            StartupHotFolder = Path.Combine(Path.GetTempPath(), "hot-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(StartupHotFolder);
-            File.WriteAllText(Path.Combine(StartupHotFolder, "waiting.pdf"), "waiting");
+            string hot = Path.Combine(Path.GetTempPath(), "hot-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(hot);
+            File.WriteAllText(Path.Combine(hot, "waiting.pdf"), "waiting");
             string settings = File.ReadAllText(config);
-            File.WriteAllText(config, settings.Replace("</configuration>", "<hotFolderPath>" + StartupHotFolder + "</hotFolderPath><HotFolderStart>1</HotFolderStart></configuration>"));
+            File.WriteAllText(config, settings.Replace("</configuration>", "<hotFolderPath>" + hot + "</hotFolderPath><HotFolderStart>1</HotFolderStart></configuration>"));
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread ui = new Thread(() =>
             {
@@ -184,7 +182,6 @@ namespace Tests
                 timer.Tick += delegate { AnswerDialogs(); };
                 timer.Start();
                 Form = new Form1();
-                StartupAttachments = Private.Get<Dictionary<string, FileInfo>>(Form, "dragDropFiles").Keys.ToList();
                 StartupMenu = Menu();
                 StartupHaveFile = Private.Get<bool>(Form, "HaveFile") && Private.Get<bool>(Form, "hotFolder");
                 ready.Set();
@@ -195,6 +192,7 @@ namespace Tests
             ui.Start();
             ready.WaitOne();
             File.WriteAllText(config, settings);
+            Directory.Delete(hot, true);
             SignInWith("admin", "admin");
             Run(() => Form.Show());
             for (int i = 0; i < 600 && !Run(() => Private.Get<bool>(Form, "loginBool")); i++) Thread.Sleep(100);

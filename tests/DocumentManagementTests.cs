@@ -20,7 +20,11 @@ namespace Tests
             File.Copy(Path.Combine(School.Base, "SampleRepository", "index.xml"), Path.Combine(repository, "index.xml"));
         }
 
-        public void Dispose() { Desktop.Stop(); }
+        public void Dispose()
+        {
+            Desktop.Stop();
+            Directory.Delete(repository, true);
+        }
 
         static string Encrypted(string text) { return EncDec.Encrypt(text, "ENCRYPTION_KEY_PLACEHOLDER"); }
 

@@ -17,7 +17,11 @@ namespace Tests
 
         public FilesTests() { Directory.CreateDirectory(hot); }
 
-        public void Dispose() { Desktop.Stop(); }
+        public void Dispose()
+        {
+            Desktop.Stop();
+            Directory.Delete(hot, true);
+        }
 
         string HotFile(string name)
         {
@@ -171,7 +175,13 @@ namespace Tests
             Assert.False(File.Exists(Desktop.DataFolder + "Temp/" + scanned));
             Assert.Equal("Scan Again", NextText());
 
-            desktop.Run(() => Private.Get<Scanner>(desktop.Form, "scanner").SelectScanner());
+            desktop.Answer = dialog =>
+            {
+                Private.Click(dialog, "btnSelectScanner_Click");
+                dialog.Close();
+                return true;
+            };
+            desktop.Run(() => Private.Click(desktop.Form, "mniSettings_Click"));
             Assert.Equal("Source: " + Scanner.Source, desktop.Messages.Last());
         }
     }

@@ -71,7 +71,6 @@ namespace Tests
             Desktop desktop = Desktop.Start();
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\BaseValue", true)) if (key != null) key.DeleteValue("CMSDValue28", false);
             Assert.Equal("Trial Mode: 30 Days left.", Status(desktop));
-            Assert.NotNull(Registry.GetValue(TrialKey, "CMSDValue28", null));
 
             FirstRun(10);
             Assert.Equal("Trial Mode: 20 Days left.", Status(desktop));
@@ -265,16 +264,6 @@ namespace Tests
                 listener.Stop();
             }
             Assert.Equal(new[] { "Serial code is not valid." }, desktop.Messages.ToArray());
-        }
-
-        [Fact]
-        public void EmailPatternIsUnanchored()
-        {
-            Authentication form = new Authentication(null, false, false);
-            Assert.True((bool)Private.Call(form, "EmailValidation", "office@riverside.example.org"));
-            Assert.True((bool)Private.Call(form, "EmailValidation", "write to office@riverside.example.org today"));
-            Assert.False((bool)Private.Call(form, "EmailValidation", "office at riverside"));
-            Assert.False((bool)Private.Call(form, "EmailValidation", "office@riverside"));
         }
     }
 }

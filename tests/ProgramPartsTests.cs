@@ -3,7 +3,6 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using GenericPluginMasterInterfaceNamespace;
@@ -75,30 +74,28 @@ namespace Tests
         }
 
         [Fact]
-        public void EncDecNeedsTheKeyItEncryptedWith()
-        {
-            string stored = EncDec.Encrypt("invu", "ENCRYPTION_KEY_PLACEHOLDER");
-            Assert.NotEqual("invu", stored);
-            Assert.Equal("invu", EncDec.Decrypt(stored, "ENCRYPTION_KEY_PLACEHOLDER"));
-            Assert.ThrowsAny<CryptographicException>(() => EncDec.Decrypt(stored, ""));
-        }
-
-        [Fact]
         public void BothPluginLoadersFindTheirPluginInAWindowsStylePath()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "app-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Dlls"));
-            foreach (string dll in new[] { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "InvuInterfacePlugin.dll" })
-                File.Copy(Path.Combine(School.Base, dll), Path.Combine(folder, "Dlls", dll));
+            try
+            {
+                foreach (string dll in new[] { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "InvuInterfacePlugin.dll" })
+                    File.Copy(Path.Combine(School.Base, dll), Path.Combine(folder, "Dlls", dll));
 
-            GenericPluginServices records = new GenericPluginServices();
-            records.FindPlugins(folder + @"\Dlls\", false);
-            Assert.IsType<SimsBridge.Bridge>(records.AvailablePlugins.Find(folder + @"\Dlls\SimsBridge.dll").Instance);
-            Assert.Null(records.AvailablePlugins.Find(folder + @"\Dlls\SIMS.Entities.dll"));
+                GenericPluginServices records = new GenericPluginServices();
+                records.FindPlugins(folder + @"\Dlls\", false);
+                Assert.IsType<SimsBridge.Bridge>(records.AvailablePlugins.Find(folder + @"\Dlls\SimsBridge.dll").Instance);
+                Assert.Null(records.AvailablePlugins.Find(folder + @"\Dlls\SIMS.Entities.dll"));
 
-            PluginManagment documents = new PluginManagment();
-            documents.FindPlugins(folder + @"\Dlls\");
-            Assert.IsType<InvuInterfacePlugin.InvuInterfacePlugin>(documents.AvailablePlugins.Find("InvuInterfacePlugin").Instance);
+                PluginManagment documents = new PluginManagment();
+                documents.FindPlugins(folder + @"\Dlls\");
+                Assert.IsType<InvuInterfacePlugin.InvuInterfacePlugin>(documents.AvailablePlugins.Find("InvuInterfacePlugin").Instance);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

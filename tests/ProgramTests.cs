@@ -114,32 +114,50 @@ namespace Tests
                 desktop.Next();
             }
 
-            string[] filed = School.Documents().Select(d => (string)d.Attribute("SubEntity")).ToArray();
+            XElement[] documents = School.Documents();
+            string[] filed = documents.Select(d => (string)d.Attribute("SubEntity")).ToArray();
             Assert.Equal(new[] { "PERSON:1001", "PERSON:1002", "PERSON:1003", "PERSON:3001", "PERSON:3002", "PERSON:2001", "PERSON:2002", "PERSON:2003", "PERSON:2004", "PERSON:4001", "PERSON:4002" }, filed);
+            Assert.Equal(filed, documents.Select(d => (string)d.Attribute("MainEntity")).ToArray());
+            Assert.All(documents, d => Assert.Equal("NONE GIVEN", (string)d.Attribute("Summary")));
+            Assert.All(documents, d => Assert.Equal("CUR", (string)d.Attribute("Status")));
+            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(School.DataFile), (string)documents[1].Attribute("File"))));
         }
 
         [Fact]
-        public void DemoModeUsesTheDemoSchoolAndFilesIntoTheDemoData()
+        public void DemoModeShowsTheConfiguredDemoSchoolAndFilesIntoTheDemoData()
         {
-            desktop = Desktop.Start("<demoData>1</demoData><DeleteFile>1</DeleteFile>", "anyone");
+            desktop = Desktop.Start("<demoData>1</demoData><DeleteFile>1</DeleteFile><DemoSchoolName>Hillside Primary</DemoSchoolName><DemoSchoolText></DemoSchoolText>"
+                + "<DemoSchoolLogo>" + Path.Combine(School.Base, "SampleSchool", "logo.png") + "</DemoSchoolLogo><DemoSchoolLogoHeight>40</DemoSchoolLogoHeight><DemoSchoolLogoWidth>60</DemoSchoolLogoWidth>", "anyone");
+            // The demo data beside the plug-in that the window loaded, put back afterwards.
             string demoData = Path.Combine(Path.GetDirectoryName(typeof(SIMSInterfaceDemo.DemoBridge).Assembly.Location), "SIMSInterfaceDemo.xml");
-            int filed = XDocument.Load(demoData).Root.Elements("Document").Count();
-            Assert.Equal("Demo School (demo data)", desktop.Run(() => Private.Get<Label>(Part<SelectDestination>("selectdestination"), "lblSchoolName").Text));
+            string saved = File.ReadAllText(demoData);
+            try
+            {
+                SelectDestination destinations = Part<SelectDestination>("selectdestination");
+                Assert.Equal("Hillside Primary", desktop.Run(() => Private.Get<Label>(destinations, "lblSchoolName").Text));
+                Assert.Equal("Head teacher: Mr A Head" + Environment.NewLine + "LEA 999, school number 9999", desktop.Run(() => Private.Get<Label>(destinations, "lblSchoolDetails").Text));
+                PictureBox logo = desktop.Run(() => Private.Get<PictureBox>(destinations, "pbSchoolLogo"));
+                Assert.NotNull(desktop.Run(() => logo.Image));
+                Assert.Equal(new System.Drawing.Size(60, 40), desktop.Run(() => logo.Size));
 
-            desktop.Drop(School.Attachment("hayfever.pdf"));
-            desktop.Destination("btnStudent");
-            desktop.People(1);
-            desktop.Next();
-            desktop.Category("STUDMEDCND");
-            desktop.Next();
-            desktop.Category("1");
-            desktop.Next();
-            desktop.Next();
+                desktop.Drop(School.Attachment("hayfever.pdf"));
+                desktop.Destination("btnStudent");
+                desktop.People(1);
+                desktop.Next();
+                desktop.Category("STUDMEDCND");
+                desktop.Next();
+                desktop.Category("1");
+                desktop.Next();
+                desktop.Next();
 
-            XElement document = XDocument.Load(demoData).Root.Elements("Document").Last();
-            Assert.Equal(filed + 1, document.Parent.Elements("Document").Count());
-            Assert.Equal("STUDMEDCND", (string)document.Attribute("Category"));
-            Assert.Equal("1", (string)document.Attribute("Sub"));
+                XElement document = XDocument.Load(demoData).Root.Elements("Document").Single();
+                Assert.Equal("STUDMEDCND", (string)document.Attribute("Category"));
+                Assert.Equal("1", (string)document.Attribute("Sub"));
+            }
+            finally
+            {
+                File.WriteAllText(demoData, saved);
+            }
         }
 
         [Fact]
@@ -151,7 +169,7 @@ namespace Tests
                 Assert.Equal(2, Private.Get<ComboBox>(dialog, "ddlDeleteFile").SelectedIndex);
                 Assert.True(Private.Get<CheckBox>(dialog, "cbAllowScans").Checked);
                 Private.Get<CheckBox>(dialog, "cbMinimizeTray").Checked = true;
-                Private.Get<TextBox>(dialog, "tbHotFolder").Text = "/tmp/hot";
+                Private.Get<TextBox>(dialog, "tbHotFolder").Text = Path.GetDirectoryName(School.DataFile);
                 Private.Get<Button>(dialog, "btnSaveSettings").PerformClick();
                 return true;
             };
@@ -159,7 +177,7 @@ namespace Tests
 
             XElement config = XDocument.Load(Desktop.DataFolder + "config.xml").Root;
             Assert.Equal("1", (string)config.Element("MinimizeToTray"));
-            Assert.Equal("/tmp/hot", (string)config.Element("hotFolderPath"));
+            Assert.Equal(Path.GetDirectoryName(School.DataFile), (string)config.Element("hotFolderPath"));
             Assert.Equal("2", (string)config.Element("DeleteFile"));
             Assert.Equal("1", (string)config.Element("allowScans"));
         }
@@ -211,59 +229,70 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void FirstRunSavesTheSettingsThenRestartsIntoTheSignIn()
+        /// <summary>
+        /// Runs the program in the test host with these arguments and settings on the fresh school, as a
+        /// user starts it, and returns the messages it showed and its report (see Host\Program.cs).
+        /// </summary>
+        static string[] Run(string arguments, string settings)
         {
             Desktop.Plugins(Path.Combine(School.Base, "Dlls"));
-            School.Fresh();
-            Desktop.WriteConfig("<simsPath>" + Path.GetDirectoryName(School.DataFile) + "</simsPath><demoData>0</demoData><FirstRun/>");
-            string messages = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Desktop.WriteConfig("<simsPath>" + Path.GetDirectoryName(School.DataFile) + "</simsPath><demoData>0</demoData>" + settings);
+            string messages = Path.Combine(Path.GetDirectoryName(School.DataFile), "messages");
             File.WriteAllText(messages, "");
-            Process first = Host.Start(School.Base, "", messages, true);
             try
             {
-                Assert.True(first.WaitForExit(60000));
-                for (int i = 0; i < 600 && !File.ReadAllText(messages).Contains("Signed in"); i++) Thread.Sleep(100);
-                string[] shown = File.ReadAllLines(messages);
-                Assert.Equal("Please configure BITS Managed Scan Desktop for first time use.", shown[0]);
-                Assert.Equal("Callisto Managed Scan Desktop will now restart for your changes to take effect.", shown[1]);
-                Assert.Equal("Signed in", shown.Last());
-                XElement config = XDocument.Load(Desktop.DataFolder + "config.xml").Root;
-                Assert.Null(config.Element("FirstRun"));
-                Assert.Equal("1", (string)config.Element("MinimizeToTray"));
+                Assert.True(Host.Start(School.Base, arguments, messages, true).WaitForExit(60000));
+                for (int i = 0; i < 600 && !File.ReadAllText(messages).Contains("Signed in: "); i++) Thread.Sleep(100);
+                return File.ReadAllLines(messages);
             }
             finally
             {
                 foreach (Process host in Host.Running(Path.Combine(School.Base, "Host.exe"))) host.Kill();
-                File.Delete(messages);
                 Directory.Delete(Path.Combine(School.Base, "Dlls"), true);
             }
         }
 
         [Fact]
-        public void AboutShowsTheVersionAndTheDealer()
+        public void FirstRunSavesTheSettingsThenRestartsIntoTheSignIn()
+        {
+            School.Fresh();
+            string[] shown = Run("", "<FirstRun/>");
+            Assert.Equal("Please configure BITS Managed Scan Desktop for first time use.", shown[0]);
+            Assert.Equal("Callisto Managed Scan Desktop will now restart for your changes to take effect.", shown[1]);
+            Assert.Contains("Signed in: True", shown);
+            XElement config = XDocument.Load(Desktop.DataFolder + "config.xml").Root;
+            Assert.Null(config.Element("FirstRun"));
+            Assert.Equal("1", (string)config.Element("MinimizeToTray"));
+        }
+
+        [Fact]
+        public void AMinimisedStartAttachesTheFileOnItsCommandLineWithoutSigningIn()
+        {
+            School.Fresh();
+            string file = School.Attachment("named.pdf");
+            Assert.Equal(new[] { "Signed in: False", "Student enabled: False", "Attached: " + file }, Run("/minimize \"" + file + "\"", ""));
+        }
+
+        [Fact]
+        public void AboutShowsTheProgramsVersionAndTheDealer()
         {
             desktop = Desktop.Start("<DealerName>Acme Education</DealerName><DealerPhone>01632 960000</DealerPhone><DeleteFile>1</DeleteFile>");
-            string product = null, dealer = null;
+            Label product = null;
+            string dealer = null;
             desktop.Answer = dialog =>
             {
-                product = Private.Get<Label>(dialog, "lblProduct").Text;
+                product = Private.Get<Label>(dialog, "lblProduct");
                 dealer = Private.Get<Label>(dialog, "lblDealer").Text;
                 dialog.Close();
                 return true;
             };
             desktop.Run(() => Private.Click(desktop.Form, "mniAbout_Click"));
-            Assert.Contains("Version " + Application.ProductVersion, product);
+            // The program's own version, in full view in its label.
+            Assert.Contains("Version " + FileVersionInfo.GetVersionInfo(typeof(Form1).Assembly.Location).ProductVersion, product.Text);
+            System.Drawing.Size needed = TextRenderer.MeasureText(product.Text, product.Font, new System.Drawing.Size(product.Width, int.MaxValue), TextFormatFlags.WordBreak);
+            Assert.True(needed.Width <= product.Width && needed.Height <= product.Height);
             Assert.Contains("Acme Education", dealer);
             Assert.Contains("01632 960000", dealer);
-        }
-
-        [Fact]
-        public void StartAttachesTheFilesNamedOnTheCommandLine()
-        {
-            desktop = Desktop.Start();
-            // The window was made in this process, whose command line is the test host's.
-            Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Select(a => new FileInfo(a).FullName), desktop.StartupAttachments);
         }
     }
 }

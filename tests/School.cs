@@ -1,20 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 
 namespace Tests
 {
-    /// <summary>A fresh copy of the sample school for each test, named by connect.ini in the test folder.</summary>
+    /// <summary>
+    /// A fresh copy of the sample school for each test, named by connect.ini in the test folder,
+    /// with the test's attachments beside it; Delete removes them.
+    /// </summary>
     static class School
     {
         public static readonly string Base = AppDomain.CurrentDomain.BaseDirectory;
         public static string DataFile;
+        static readonly List<string> folders = new List<string>();
 
         public static string Fresh()
         {
             string folder = Path.Combine(Path.GetTempPath(), "school-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
+            folders.Add(folder);
             foreach (string file in Directory.GetFiles(Path.Combine(Base, "SampleSchool")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             DataFile = Path.Combine(folder, "school.xml");
@@ -30,9 +36,15 @@ namespace Tests
 
         public static string Attachment(string name)
         {
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "-" + name);
+            string file = Path.Combine(Path.GetDirectoryName(DataFile), Guid.NewGuid().ToString("N") + "-" + name);
             File.WriteAllText(file, "attached " + name);
             return file;
+        }
+
+        public static void Delete()
+        {
+            foreach (string folder in folders) Directory.Delete(folder, true);
+            folders.Clear();
         }
     }
 }

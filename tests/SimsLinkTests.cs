@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -10,12 +11,14 @@ using Xunit;
 
 namespace Tests
 {
-    public class SimsLinkTests
+    public class SimsLinkTests : IDisposable
     {
         readonly IGenericPluginMasterInterface link = new SIMSInterface.SIMS_Link();
         readonly LoginCredentials admin = new LoginCredentials { UserName = "admin", Password = "admin", MacAddress = "mac" };
 
         public SimsLinkTests() { School.Fresh(); }
+
+        public void Dispose() { School.Delete(); }
 
         object Call(string function, object[] additional, params DataParam[] dataParams)
         {
@@ -170,6 +173,16 @@ namespace Tests
             Assert.Equal(0, ((ListRecords[])Call("GetPupilMobileNumber", null, Param("PupilId", "1003")))[0].MatchedRecordCount);
             Assert.Equal(new[] { "2024" }, Column(((ListRecords[])Call("GetPupilAdmissionYear", null, Param("PupilId", "1001")))[0], 0));
             Assert.Equal(new[] { "1001", "1003" }, Column(((ListRecords[])Call("GetGroupMembers", null, Param("GroupId", "6")))[0], 0));
+        }
+
+        [Fact]
+        public void GroupsPupilInformationAndEmailAddresses()
+        {
+            XElement groups = XElement.Parse(((ListRecords[])Call("GetGroupInfo", null))[0].Values[0].Values[0]);
+            Assert.Equal("7B Ms Lowe", (string)groups.Elements("Group").Single(g => (string)g.Element("Code") == "R7B").Element("Name"));
+            ListRecords pupil = ((ListRecords[])Call("GetPupilInformation", null, Param("PupilId", "1001")))[0];
+            Assert.Equal(new[] { "Amelia", "Hughes", "amelia.hughes@example.org", "07700900101", "7A Mr Price" }, pupil.Values.Select(c => c.Values[0]).ToArray());
+            Assert.Equal(new[] { "oliver.bennett@example.org" }, Column(((ListRecords[])Call("GetPupilEmailAddresses", null, Param("PupilId", "1002")))[0], 0));
         }
     }
 }

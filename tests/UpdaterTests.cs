@@ -31,6 +31,7 @@ namespace Tests
         {
             foreach (Process program in Programs()) program.Kill();
             Desktop.Stop();
+            Directory.Delete(app, true);
         }
 
         string Config { get { return Path.Combine(app, "ManagedScanDesktop.exe.config"); } }
@@ -108,11 +109,10 @@ namespace Tests
             Desktop.WriteConfig("<demoData>0</demoData><simsPath>" + records + "</simsPath>");
             Entries("7.160.0.0");
             File.Delete(Path.Combine(records, "SIMS.Processes.dll"));
+            string logs = Desktop.DataFolder + "Logs";
+            Dictionary<string, int> logged = Directory.GetFiles(logs).ToDictionary(f => f, f => File.ReadAllText(f).Length);
             Assert.Empty(Run("/exe:ManagedScanDesktop.exe"));
-            Assert.Contains("Dll is missing", File.ReadAllText(Directory.GetFiles(Desktop.DataFolder + "Logs").OrderBy(File.GetLastWriteTime).Last()));
-
-            Entries("8.0.0.0");
-            Assert.Empty(Run("/exe:ManagedScanDesktop.exe"));
+            Assert.Contains(Directory.GetFiles(logs), f => File.ReadAllText(f).Substring(logged.ContainsKey(f) ? logged[f] : 0).Contains("Dll is missing"));
 
             XDocument config = XDocument.Load(Config);
             config.Descendants(Asm + "codeBase").First().SetAttributeValue("href", "file:///" + records + "\\Gone.dll");

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using GenericPluginMasterInterfaceNamespace.Types;
@@ -12,15 +11,8 @@ namespace ManagedScanDesktop
     /// school ID and the product name, as Authentication checks the code the service returns, and
     /// only a valid key is written to the licence file.
     /// </summary>
-    public class AuthenticationAddKey : Form
+    public partial class AuthenticationAddKey : Form
     {
-        private Label lblSchoolId;
-        private Label lblKey;
-        private TextBox tbSchoolId;
-        private TextBox tbKey;
-        private Button btnAddKey;
-        private Button btnCancel;
-
         private bool loginBool;
         private bool demoData;
         private AvailablePlugin plug;
@@ -30,48 +22,6 @@ namespace ManagedScanDesktop
             InitializeComponent();
             loginBool = loginbool;
             demoData = DemoData;
-        }
-
-        private void InitializeComponent()
-        {
-            this.lblSchoolId = new Label();
-            this.lblKey = new Label();
-            this.tbSchoolId = new TextBox();
-            this.tbKey = new TextBox();
-            this.btnAddKey = new Button();
-            this.btnCancel = new Button();
-            this.SuspendLayout();
-            this.lblSchoolId.Text = "School ID:";
-            this.lblSchoolId.Location = new Point(12, 15);
-            this.lblSchoolId.Size = new Size(110, 20);
-            this.tbSchoolId.Name = "tbSchoolId";
-            this.tbSchoolId.Location = new Point(125, 12);
-            this.tbSchoolId.Size = new Size(250, 20);
-            this.lblKey.Text = "Authentication key:";
-            this.lblKey.Location = new Point(12, 45);
-            this.lblKey.Size = new Size(110, 20);
-            this.tbKey.Name = "tbKey";
-            this.tbKey.Location = new Point(125, 42);
-            this.tbKey.Size = new Size(250, 20);
-            this.btnAddKey.Name = "btnAddKey";
-            this.btnAddKey.Text = "Add Key";
-            this.btnAddKey.Location = new Point(219, 78);
-            this.btnAddKey.Click += new EventHandler(this.btnAddKey_Click);
-            this.btnCancel.Text = "Cancel";
-            this.btnCancel.Location = new Point(300, 78);
-            this.btnCancel.DialogResult = DialogResult.Cancel;
-            this.AcceptButton = this.btnAddKey;
-            this.CancelButton = this.btnCancel;
-            this.ClientSize = new Size(387, 113);
-            this.Controls.AddRange(new Control[] { this.lblSchoolId, this.tbSchoolId, this.lblKey, this.tbKey, this.btnAddKey, this.btnCancel });
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Text = "Enter Authentication Key";
-            this.Load += new EventHandler(this.AuthenticationAddKey_Load);
-            this.ResumeLayout(false);
-            this.PerformLayout();
         }
 
         public void SetPlugin(AvailablePlugin Plug)

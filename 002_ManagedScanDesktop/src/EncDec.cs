@@ -8,12 +8,12 @@ namespace ManagedScanDesktop
     /// <summary>Encrypts stored credentials with a key; the text is kept as base 64.</summary>
     public static class EncDec
     {
-        private static readonly byte[] Salt = Encoding.ASCII.GetBytes("ManagedScanDesktop");
+        private static readonly byte[] salt = Encoding.ASCII.GetBytes("ManagedScanDesktop");
 
         private static SymmetricAlgorithm Algorithm(string key)
         {
             Rijndael rijndael = Rijndael.Create();
-            Rfc2898DeriveBytes derived = new Rfc2898DeriveBytes(key, Salt, 1000);
+            Rfc2898DeriveBytes derived = new Rfc2898DeriveBytes(key, salt, 1000);
             rijndael.Key = derived.GetBytes(32);
             rijndael.IV = derived.GetBytes(16);
             return rijndael;

@@ -2216,6 +2216,7 @@ namespace ManagedScanDesktop {
                 plug.Instance.Initialize(null, null);
             }
 
+            selectdestination.configurationInformation = configurationInformation;
             selectdestination.SetPlugin(plug, configurationInformation.DemoData);
             selectPerson.SetPlugin(plug);
             selectDocumentCatagory.SetPlugin(plug);

@@ -30,7 +30,6 @@ namespace ManagedScanDesktop
                         {
                             Types.AvailablePlugin plugin = new Types.AvailablePlugin();
                             plugin.Name = type.Name;
-                            plugin.AssemblyPath = file;
                             plugin.Instance = (InvuInterface.IInvuInterface)Activator.CreateInstance(type);
                             availablePlugins.Add(plugin);
                         }
@@ -50,7 +49,6 @@ namespace ManagedScanDesktop.Types
     public class AvailablePlugin
     {
         public string Name { get; set; }
-        public string AssemblyPath { get; set; }
         public InvuInterface.IInvuInterface Instance { get; set; }
     }
 

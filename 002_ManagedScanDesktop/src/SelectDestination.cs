@@ -10,18 +10,12 @@ namespace ManagedScanDesktop
     /// enabled only while the signed-in user may write to it; choosing one sets PersonType
     /// (0 agent, 1 contact, 2 staff, 3 student) and moves on to the person panel.
     /// </summary>
-    public class SelectDestination : UserControl
+    public partial class SelectDestination : UserControl
     {
-        private Label lblSchoolName;
-        private Label lblSchoolDetails;
-        private PictureBox pbSchoolLogo;
-        private FlowLayoutPanel pnlDestinations;
-        private Button btnStudent;
-        private Button btnStaff;
-        private Button btnContact;
-        private Button btnAgent;
-
         public UpdatePanel updatePanel;
+
+        /// <summary>The settings, for the demo school's name, text and logo.</summary>
+        public Extensions.ConfigurationInformation configurationInformation;
 
         private AvailablePlugin plug;
         private bool demoData;
@@ -31,47 +25,6 @@ namespace ManagedScanDesktop
         public SelectDestination()
         {
             InitializeComponent();
-        }
-
-        private void InitializeComponent()
-        {
-            this.lblSchoolName = new Label();
-            this.lblSchoolDetails = new Label();
-            this.pbSchoolLogo = new PictureBox();
-            this.pnlDestinations = new FlowLayoutPanel();
-            this.btnStudent = Destination("Student", 3);
-            this.btnStaff = Destination("Staff", 2);
-            this.btnContact = Destination("Contact", 1);
-            this.btnAgent = Destination("Agent", 0);
-            this.SuspendLayout();
-            this.pbSchoolLogo.Location = new Point(12, 12);
-            this.pbSchoolLogo.Size = new Size(64, 64);
-            this.pbSchoolLogo.SizeMode = PictureBoxSizeMode.Zoom;
-            this.lblSchoolName.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold);
-            this.lblSchoolName.Location = new Point(88, 12);
-            this.lblSchoolName.Size = new Size(480, 24);
-            this.lblSchoolDetails.Location = new Point(88, 40);
-            this.lblSchoolDetails.Size = new Size(480, 40);
-            this.pnlDestinations.Location = new Point(12, 100);
-            this.pnlDestinations.Size = new Size(576, 280);
-            this.pnlDestinations.Controls.AddRange(new Control[] { this.btnStudent, this.btnStaff, this.btnContact, this.btnAgent });
-            this.Controls.AddRange(new Control[] { this.pbSchoolLogo, this.lblSchoolName, this.lblSchoolDetails, this.pnlDestinations });
-            this.Name = "SelectDestination";
-            this.Size = new Size(600, 400);
-            this.ResumeLayout(false);
-        }
-
-        private Button Destination(string text, int personType)
-        {
-            Button button = new Button();
-            button.Text = text;
-            button.Name = "btn" + text;
-            button.Tag = personType;
-            button.Size = new Size(130, 90);
-            button.Enabled = false;
-            button.TextImageRelation = TextImageRelation.ImageAboveText;
-            button.Click += new EventHandler(this.btnDestination_Click);
-            return button;
         }
 
         private void btnDestination_Click(object sender, EventArgs e)
@@ -88,12 +41,18 @@ namespace ManagedScanDesktop
 
         public void EnableButtonImages()
         {
-            foreach (Button button in pnlDestinations.Controls) button.Image = Properties.Resources.NewDocumentHS;
+            foreach (Button button in pnlDestinations.Controls)
+            {
+                button.Image = Properties.Resources.NewDocumentHS;
+            }
         }
 
         public void DisableButtonImages()
         {
-            foreach (Button button in pnlDestinations.Controls) button.Image = null;
+            foreach (Button button in pnlDestinations.Controls)
+            {
+                button.Image = null;
+            }
         }
 
         /// <summary>Enables each destination the user may write to.</summary>
@@ -107,16 +66,30 @@ namespace ManagedScanDesktop
 
         public void DisableSIMSButtons()
         {
-            foreach (Button button in pnlDestinations.Controls) button.Enabled = false;
+            foreach (Button button in pnlDestinations.Controls)
+            {
+                button.Enabled = false;
+            }
         }
 
-        /// <summary>Shows the signed-in school's name, head teacher, numbers and logo.</summary>
+        /// <summary>
+        /// Shows the signed-in school's name, head teacher, numbers and logo. In demo mode the demo school's name,
+        /// text and logo (at its saved size) from the settings take their place where they are set.
+        /// </summary>
         public void SchoolDetails()
         {
-            lblSchoolName.Text = plug.Instance.ReturnSchoolName() + (demoData ? " (demo data)" : "");
+            lblSchoolName.Text = plug.Instance.ReturnSchoolName();
             lblSchoolDetails.Text = "Head teacher: " + plug.Instance.ReturnHeadTeacher() + Environment.NewLine
                 + "LEA " + plug.Instance.ReturnLeaNumber() + ", school number " + plug.Instance.ReturnSchoolNumber();
             pbSchoolLogo.Image = plug.Instance.ReturnSchoolLogo();
+            if (!demoData) return;
+            if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolName)) lblSchoolName.Text = configurationInformation.DemoSchoolName;
+            if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolText)) lblSchoolDetails.Text = configurationInformation.DemoSchoolText;
+            if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolLogo))
+            {
+                pbSchoolLogo.Image = Image.FromFile(configurationInformation.DemoSchoolLogo);
+                pbSchoolLogo.Size = new Size(configurationInformation.DemoLogoWidth, configurationInformation.DemoLogoHeight);
+            }
         }
 
         /// <summary>Puts the focus on the first enabled destination.</summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Windows.Forms;
 using GenericPluginMasterInterfaceNamespace.Types;
 using SimsBridgeInterface;
@@ -14,16 +13,8 @@ namespace ManagedScanDesktop
     /// surname search and, for pupils, status and group filters. The selected rows' ids are in
     /// PersonIDs; Next is enabled while at least one row is selected.
     /// </summary>
-    public class SelectPerson : UserControl
+    public partial class SelectPerson : UserControl
     {
-        private Label lblSearch;
-        private TextBox tbSearch;
-        private ComboBox cbStatus;
-        private ComboBox cbRegGroup;
-        private ComboBox cbYearGroup;
-        private ComboBox cbHouse;
-        private DataGridView dgPeople;
-
         public UpdatePanel updatePanel;
         public EnableBtnBack enableBtnBack;
         public EnableBtnNext enableBtnNext;
@@ -54,55 +45,6 @@ namespace ManagedScanDesktop
             InitializeComponent();
         }
 
-        private void InitializeComponent()
-        {
-            this.lblSearch = new Label();
-            this.tbSearch = new TextBox();
-            this.cbStatus = Filter(new Point(260, 8), 150, this.cbStatus_SelectedIndexChanged);
-            this.cbRegGroup = Filter(new Point(8, 36), 150, this.Filter_Changed);
-            this.cbYearGroup = Filter(new Point(164, 36), 120, this.Filter_Changed);
-            this.cbHouse = Filter(new Point(290, 36), 120, this.Filter_Changed);
-            this.dgPeople = new DataGridView();
-            ((System.ComponentModel.ISupportInitialize)(this.dgPeople)).BeginInit();
-            this.SuspendLayout();
-            this.lblSearch.Text = "Surname:";
-            this.lblSearch.Location = new Point(8, 11);
-            this.lblSearch.Size = new Size(60, 20);
-            this.tbSearch.Location = new Point(70, 8);
-            this.tbSearch.Size = new Size(180, 20);
-            this.tbSearch.TextChanged += new EventHandler(this.Filter_Changed);
-            this.dgPeople.AllowUserToAddRows = false;
-            this.dgPeople.AllowUserToDeleteRows = false;
-            this.dgPeople.AllowUserToResizeRows = false;
-            this.dgPeople.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            this.dgPeople.BackgroundColor = SystemColors.ControlLightLight;
-            this.dgPeople.Location = new Point(0, 64);
-            this.dgPeople.Size = new Size(600, 336);
-            this.dgPeople.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.dgPeople.ReadOnly = true;
-            this.dgPeople.RowHeadersVisible = false;
-            this.dgPeople.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.dgPeople.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.dgPeople_DataBindingComplete);
-            this.dgPeople.SelectionChanged += new EventHandler(this.dgPeople_SelectionChanged);
-            this.dgPeople.CellDoubleClick += new DataGridViewCellEventHandler(this.dgPeople_CellDoubleClick);
-            this.Controls.AddRange(new Control[] { this.lblSearch, this.tbSearch, this.cbStatus, this.cbRegGroup, this.cbYearGroup, this.cbHouse, this.dgPeople });
-            this.Name = "SelectPerson";
-            this.Size = new Size(600, 400);
-            ((System.ComponentModel.ISupportInitialize)(this.dgPeople)).EndInit();
-            this.ResumeLayout(false);
-            this.PerformLayout();
-        }
-
-        private static ComboBox Filter(Point location, int width, EventHandler changed)
-        {
-            ComboBox box = new ComboBox();
-            box.DropDownStyle = ComboBoxStyle.DropDownList;
-            box.Location = location;
-            box.Size = new Size(width, 21);
-            box.SelectedIndexChanged += changed;
-            return box;
-        }
-
         public void SetPlugin(AvailablePlugin Plug)
         {
             plug = Plug;
@@ -115,7 +57,10 @@ namespace ManagedScanDesktop
             personType = PersonType;
             plug = Plug;
             pupils = personType == 3 || personType == 4;
-            foreach (ComboBox box in new[] { cbStatus, cbRegGroup, cbYearGroup, cbHouse }) box.Visible = pupils;
+            foreach (ComboBox box in new ComboBox[] { cbStatus, cbRegGroup, cbYearGroup, cbHouse })
+            {
+                box.Visible = pupils;
+            }
             tbSearch.Text = "";
             if (pupils)
             {
@@ -133,7 +78,10 @@ namespace ManagedScanDesktop
         private static Dictionary<string, string> Descriptions(Dictionary<string, DescriptionsClass> groups)
         {
             Dictionary<string, string> descriptions = new Dictionary<string, string>();
-            foreach (KeyValuePair<string, DescriptionsClass> group in groups) descriptions.Add(group.Key, group.Value.Description);
+            foreach (KeyValuePair<string, DescriptionsClass> group in groups)
+            {
+                descriptions.Add(group.Key, group.Value.Description);
+            }
             return descriptions;
         }
 
@@ -144,7 +92,10 @@ namespace ManagedScanDesktop
             table.Columns.Add("Code");
             table.Columns.Add("Text");
             if (all != null) table.Rows.Add("", all);
-            foreach (KeyValuePair<string, string> item in items) table.Rows.Add(item.Key, item.Value);
+            foreach (KeyValuePair<string, string> item in items)
+            {
+                table.Rows.Add(item.Key, item.Value);
+            }
             box.DataSource = table;
             box.DisplayMember = "Text";
             box.ValueMember = "Code";
@@ -152,7 +103,10 @@ namespace ManagedScanDesktop
 
         private static DataTable Named(DataTable table, params string[] names)
         {
-            for (int i = 0; i < names.Length; i++) table.Columns[i].ColumnName = names[i];
+            for (int i = 0; i < names.Length; i++)
+            {
+                table.Columns[i].ColumnName = names[i];
+            }
             return table;
         }
 

@@ -52,7 +52,10 @@ namespace ManagedScanDesktop
                     {
                         List<string> args = new List<string>();
                         string line;
-                        while ((line = reader.ReadLine()) != null) args.Add(line);
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            args.Add(line);
+                        }
                         receive(args.ToArray());
                     }
                 }
@@ -70,7 +73,10 @@ namespace ManagedScanDesktop
                 client.Connect(IPAddress.Loopback, Port);
                 using (StreamWriter writer = new StreamWriter(client.GetStream()))
                 {
-                    foreach (string arg in args) writer.WriteLine(arg);
+                    foreach (string arg in args)
+                    {
+                        writer.WriteLine(arg);
+                    }
                 }
             }
         }

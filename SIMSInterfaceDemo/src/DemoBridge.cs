@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
 using SimsBridgeInterface;
 
@@ -24,11 +23,21 @@ namespace SIMSInterfaceDemo
         private static DataTable Table(int columns)
         {
             DataTable table = new DataTable();
-            for (int i = 0; i < columns; i++) table.Columns.Add(i.ToString());
+            for (int i = 0; i < columns; i++)
+            {
+                table.Columns.Add(i.ToString());
+            }
             return table;
         }
 
-        private XElement Pupil(int id) { return data.Elements("Pupil").FirstOrDefault(p => (int)p.Attribute("ID") == id); }
+        private XElement Pupil(int id)
+        {
+            foreach (XElement p in data.Elements("Pupil"))
+            {
+                if ((int)p.Attribute("ID") == id) return p;
+            }
+            return null;
+        }
 
         public void Initialize(string userName, string password)
         {
@@ -46,14 +55,30 @@ namespace SIMSInterfaceDemo
 
         private Dictionary<string, DescriptionsClass> Groups(string kind)
         {
-            return data.Elements("Group").Where(g => Text(g, "Kind") == kind).ToDictionary(g => Text(g, "Code"), g => new DescriptionsClass(Text(g, "ShortName"), Text(g, "Description")));
+            Dictionary<string, DescriptionsClass> groups = new Dictionary<string, DescriptionsClass>();
+            foreach (XElement g in data.Elements("Group"))
+            {
+                if (Text(g, "Kind") == kind) groups.Add(Text(g, "Code"), new DescriptionsClass(Text(g, "ShortName"), Text(g, "Description")));
+            }
+            return groups;
+        }
+
+        /// <summary>The code and description of each element of that name.</summary>
+        private Dictionary<string, string> Descriptions(string name)
+        {
+            Dictionary<string, string> descriptions = new Dictionary<string, string>();
+            foreach (XElement e in data.Elements(name))
+            {
+                descriptions.Add(Text(e, "Code"), Text(e, "Description"));
+            }
+            return descriptions;
         }
 
         public SimsSetupData ReturnSetupData()
         {
             SimsSetupData setup = new SimsSetupData();
-            setup.DocumentTypes = data.Elements("DocumentType").ToDictionary(t => Text(t, "Code"), t => Text(t, "Description"));
-            setup.DocumentStatuses = data.Elements("DocumentStatus").ToDictionary(t => Text(t, "Code"), t => Text(t, "Description"));
+            setup.DocumentTypes = Descriptions("DocumentType");
+            setup.DocumentStatuses = Descriptions("DocumentStatus");
             setup.HouseGroups = Groups("House");
             setup.YearGroups = Groups("Year");
             setup.RegistrationGroups = Groups("Registration");
@@ -69,8 +94,10 @@ namespace SIMSInterfaceDemo
         private DataTable People(int type, int columns)
         {
             DataTable table = Table(columns);
-            foreach (XElement p in data.Elements("Person").Where(p => (int)p.Attribute("Type") == type))
-                table.Rows.Add(Text(p, "ID"), Text(p, "Surname"), Text(p, "Forename"), Text(p, "Title"));
+            foreach (XElement p in data.Elements("Person"))
+            {
+                if ((int)p.Attribute("Type") == type) table.Rows.Add(Text(p, "ID"), Text(p, "Surname"), Text(p, "Forename"), Text(p, "Title"));
+            }
             return table;
         }
 
@@ -83,8 +110,11 @@ namespace SIMSInterfaceDemo
         {
             string[] covered = string.IsNullOrEmpty(status) ? null : status == "On Roll" ? new[] { "Current" } : status == "Ever On Roll" ? new[] { "Current", "Leavers" } : new[] { status };
             DataTable table = Table(7);
-            foreach (XElement p in data.Elements("Pupil").Where(p => covered == null || covered.Contains(Text(p, "Status"))))
-                table.Rows.Add(Text(p, "ID"), Text(p, "Surname"), Text(p, "Forename"), Text(p, "AdmissionNumber"), Text(p, "RegGroup"), Text(p, "YearGroup"), Text(p, "House"));
+            foreach (XElement p in data.Elements("Pupil"))
+            {
+                if (covered == null || Array.IndexOf(covered, Text(p, "Status")) >= 0)
+                    table.Rows.Add(Text(p, "ID"), Text(p, "Surname"), Text(p, "Forename"), Text(p, "AdmissionNumber"), Text(p, "RegGroup"), Text(p, "YearGroup"), Text(p, "House"));
+            }
             return table;
         }
 
@@ -96,8 +126,15 @@ namespace SIMSInterfaceDemo
             table.Rows.Add("PERSON", "General Document", "0");
             table.Rows.Add("SENFDESC", "SEN Full Description", "0");
             if (pupilIds.Length == 1)
-                foreach (XElement r in Pupil(int.Parse(pupilIds[0])).Elements("Record").GroupBy(r => Text(r, "Category")).Select(g => g.First()))
+            {
+                List<string> categories = new List<string>();
+                foreach (XElement r in Pupil(int.Parse(pupilIds[0])).Elements("Record"))
+                {
+                    if (categories.Contains(Text(r, "Category"))) continue;
+                    categories.Add(Text(r, "Category"));
                     table.Rows.Add(Text(r, "Category"), Text(r, "Name"), "1");
+                }
+            }
             return table;
         }
 
@@ -118,8 +155,10 @@ namespace SIMSInterfaceDemo
         public DataTable GetPupilSubDocumentCatagories(int pupilId, string masterCatagory)
         {
             DataTable table = Table(2);
-            foreach (XElement r in Pupil(pupilId).Elements("Record").Where(r => Text(r, "Category") == masterCatagory))
-                table.Rows.Add(Text(r, "ID"), Text(r, "Text"));
+            foreach (XElement r in Pupil(pupilId).Elements("Record"))
+            {
+                if (Text(r, "Category") == masterCatagory) table.Rows.Add(Text(r, "ID"), Text(r, "Text"));
+            }
             return table;
         }
 
@@ -127,10 +166,12 @@ namespace SIMSInterfaceDemo
         public void AddDocuments(int[] personIds, int PersonType, string docCatagory, int subCatagory, string docType, string notes, string summary, SummaryAppendOptions summaryOptions, string documentStatusCode, string[] filePaths)
         {
             foreach (int id in personIds)
+            {
                 data.Add(new XElement("Document", new XAttribute("Person", id), new XAttribute("PersonType", PersonType),
                     new XAttribute("Category", subCatagory == -1 ? "PERSON" : docCatagory), new XAttribute("Sub", subCatagory == -1 ? id : subCatagory),
                     new XAttribute("Type", docType ?? ""), new XAttribute("Status", documentStatusCode ?? ""), new XAttribute("Summary", summary ?? ""),
                     new XAttribute("Notes", notes ?? ""), new XAttribute("File", filePaths[0])));
+            }
             data.Document.Save(file);
         }
     }

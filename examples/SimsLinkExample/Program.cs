@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using System.Linq;
 using GenericPluginMasterInterfaceNamespace;
 using SecurityInterface;
 using WebClasses;
@@ -27,7 +26,14 @@ static class Program
         Console.WriteLine(title + " (MatchedRecordCount " + list.MatchedRecordCount + ")");
         if (list.Values == null || list.Values.Length == 0 || list.Values[0].Values == null) return;
         for (int row = 0; row < list.Values[0].Values.Length; row++)
-            Console.WriteLine("  " + string.Join(" | ", list.Values.Select(c => c.Values[row])));
+        {
+            string[] cells = new string[list.Values.Length];
+            for (int column = 0; column < cells.Length; column++)
+            {
+                cells[column] = list.Values[column].Values[row];
+            }
+            Console.WriteLine("  " + string.Join(" | ", cells));
+        }
     }
 
     static int Main(string[] args)
@@ -42,7 +48,10 @@ static class Program
 
         ListRecords[] setup = (ListRecords[])Call("GetSimsSetupData", null);
         string[] lists = { "Document types", "Houses", "Registration groups", "Pupil status", "Year groups" };
-        for (int i = 0; i < setup.Length; i++) Print(lists[i], setup[i]);
+        for (int i = 0; i < setup.Length; i++)
+        {
+            Print(lists[i], setup[i]);
+        }
 
         GetListParams page = new GetListParams { NumRecords = 2, SearchValue = "" };
         object[] first = (object[])Call("GetPupils", new object[] { new DataTable[0], page });

@@ -6,7 +6,6 @@ namespace DSOFile
 {
     public enum dsoFileOpenOptions
     {
-        dsoOptionDefault,
         dsoOptionOpenReadOnlyIfNoWriteAccess
     }
 

@@ -3,10 +3,13 @@
 // file named by HOST_MESSAGES and answered with OK.
 // The updater's records-folder dialog gets the folder after --folder; without one it is first
 // accepted empty, then, while it stays open, accepted with Demo Mode ticked.
-// The program's settings are saved with Minimize to System Tray ticked, its sign-in is answered
-// admin/admin, and once it is signed in "Signed in" is added and the program is closed.
+// The program's settings are saved with Minimize to System Tray ticked and its sign-in is answered
+// admin/admin. Once its window has stood two seconds with no dialog open, whether it is signed in,
+// whether the Student destination is enabled and each attached file are added, and it is closed.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -15,6 +18,7 @@ static class Program
     static string folder;
     static string messages;
     static int accepted;
+    static int settled;
 
     [STAThread]
     static void Main(string[] args)
@@ -51,12 +55,13 @@ static class Program
     {
         bool modal = false;
         foreach (Form form in Application.OpenForms) modal |= form.Modal;
+        if (modal) settled = 0;
         foreach (Form form in new ArrayList(Application.OpenForms))
         {
             if (form.Tag != null) continue;
             if (form.GetType().Name == "MessageBoxForm")
             {
-                System.IO.File.AppendAllText(messages, Field<string>(form, "msgbox_text") + "\n");
+                File.AppendAllText(messages, Field<string>(form, "msgbox_text") + "\n");
                 form.DialogResult = DialogResult.OK;
             }
             else if (form is UpdateManagedScanDesktop.SimsLocation && accepted++ < 2)
@@ -79,9 +84,12 @@ static class Program
                     Field<TextBox>(form, "tbPassword").Text = "admin";
                 });
             }
-            else if (form is ManagedScanDesktop.Form1 && Field<bool>(form, "loginBool") && !modal)
+            else if (form is ManagedScanDesktop.Form1 && !modal && ++settled == 20)
             {
-                System.IO.File.AppendAllText(messages, "Signed in\n");
+                string report = "Signed in: " + Field<bool>(form, "loginBool") + "\n";
+                report += "Student enabled: " + Field<Button>(Field<object>(form, "selectdestination"), "btnStudent").Enabled + "\n";
+                foreach (string file in Field<Dictionary<string, FileInfo>>(form, "dragDropFiles").Keys) report += "Attached: " + file + "\n";
+                File.AppendAllText(messages, report);
                 Application.Exit();
             }
         }

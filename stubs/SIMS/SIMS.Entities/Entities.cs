@@ -31,8 +31,7 @@ namespace SIMS.Entities
 
     public class DatabaseMode
     {
-        public DatabaseMode(bool readOnly) { ReadOnly = readOnly; }
-        public bool ReadOnly { get; private set; }
+        public DatabaseMode(bool readOnly) { }
     }
 
     public class Database
@@ -127,7 +126,6 @@ namespace SIMS.Entities
     {
         public AbstractGroup(string code, string shortName, string description) : base(code, description) { ShortName = shortName; }
         public string ShortName { get; private set; }
-        internal int GroupId;
     }
 
     public class House : AbstractGroup { public House(string c, string s, string d) : base(c, s, d) { } }
@@ -489,7 +487,6 @@ namespace SIMS.Entities
             {
                 string c = Text(g, "Code"), s = Text(g, "ShortName"), d = Text(g, "Description");
                 AbstractGroup group = section == "Houses" ? new House(c, s, d) : section == "YearGroups" ? (AbstractGroup)new YearGroup(c, s, d) : new RegistrationGroup(c, s, d);
-                group.GroupId = Int(g, "ID");
                 groups.Add(group);
             }
             return groups;
