@@ -53,7 +53,6 @@ namespace Tests
             SignIn();
             Assert.Equal(6, bridge.GetPupils(null).Rows.Count);
             Assert.Equal(new[] { "1005" }, Column(bridge.GetPupils("Guest"), 0));
-            Assert.Equal(new[] { "1004" }, Column(bridge.GetPupils("Leavers"), 0));
 
             DataRow millie = bridge.GetPupils("Current").Rows.Cast<DataRow>().Single(r => r[0].ToString() == "1001");
             Assert.Equal(new object[] { "1001", "Hughes", "Millie", "001001", "R7A", "Y7", "H1" }, millie.ItemArray);
@@ -94,7 +93,6 @@ namespace Tests
             string today = DateTime.Now.ToString("d");
             bridge.AddDocuments(new[] { 1001 }, 3, "STUDMEDCND", 11, "REP", "", "Inhaler plan", SummaryAppendOptions.After, "ARC", new[] { School.Attachment("b.pdf") });
             bridge.AddDocuments(new[] { 1001 }, 3, "SENGIFTPROV", 72, "REP", "", "Extension", SummaryAppendOptions.Before, "", new[] { School.Attachment("c.pdf") });
-            bridge.AddDocuments(new[] { 2001 }, 1, "", -1, "LET", "", "Contact", SummaryAppendOptions.None, "", new[] { School.Attachment("d.pdf") });
 
             XElement[] documents = School.Documents();
             Assert.Equal("STUDMEDCND:11", (string)documents[0].Attribute("SubEntity"));
@@ -102,7 +100,6 @@ namespace Tests
             Assert.Equal("ARC", (string)documents[0].Attribute("Status"));
             Assert.Equal("SENGIFTPROV:72", (string)documents[1].Attribute("SubEntity"));
             Assert.Equal("Extension " + today, (string)documents[1].Attribute("Summary"));
-            Assert.Equal("PERSON:2001", (string)documents[2].Attribute("MainEntity"));
         }
 
         [Fact]

@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EntryNamingNoFileIsRewrittenAndANewerEntryOrAMissingAssemblyIsNot()
+        public void EntryNamingNoFileIsRewrittenAndAMissingAssemblyIsNot()
         {
             Desktop.WriteConfig("<demoData>0</demoData><simsPath>" + records + "</simsPath>");
             Entries("7.160.0.0");

@@ -73,6 +73,7 @@ namespace ManagedScanDesktop
             this.btnAddKey.Size = new System.Drawing.Size(75, 23);
             this.btnAddKey.TabIndex = 4;
             this.btnAddKey.Text = "Add Key";
+            this.btnAddKey.UseVisualStyleBackColor = true;
             this.btnAddKey.Click += new System.EventHandler(this.btnAddKey_Click);
             // 
             // btnCancel
@@ -83,10 +84,13 @@ namespace ManagedScanDesktop
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 5;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
             // 
             // AuthenticationAddKey
             // 
             this.AcceptButton = this.btnAddKey;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(387, 113);
             this.Controls.Add(this.lblSchoolId);

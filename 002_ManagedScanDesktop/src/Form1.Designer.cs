@@ -60,7 +60,6 @@ namespace ManagedScanDesktop {
             this.menuStripFormbase.Size = new System.Drawing.Size(589, 24);
             this.menuStripFormbase.TabIndex = 8;
             this.menuStripFormbase.Text = "menuStrip1";
-            this.Resize += new System.EventHandler(this.menuStripFormbase_Resize);
             // 
             // fileToolStripMenuItem
             // 
@@ -313,6 +312,7 @@ namespace ManagedScanDesktop {
             this.Shown += new System.EventHandler(this.Form1_Shown);
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.Form1_DragDrop);
             this.DragEnter += new System.Windows.Forms.DragEventHandler(this.Form1_DragEnter);
+            this.Resize += new System.EventHandler(this.menuStripFormbase_Resize);
             this.menuStripFormbase.ResumeLayout(false);
             this.menuStripFormbase.PerformLayout();
             this.pnlButtons.ResumeLayout(false);

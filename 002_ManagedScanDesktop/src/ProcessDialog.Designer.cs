@@ -49,6 +49,8 @@ namespace ManagedScanDesktop
             // 
             // ProcessDialog
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(344, 74);
             this.Controls.Add(this.lblMessage);
             this.Controls.Add(this.pbProgress);

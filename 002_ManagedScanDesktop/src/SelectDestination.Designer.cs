@@ -85,6 +85,7 @@ namespace ManagedScanDesktop
             this.btnStudent.Tag = 3;
             this.btnStudent.Text = "Student";
             this.btnStudent.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnStudent.UseVisualStyleBackColor = true;
             this.btnStudent.Click += new System.EventHandler(this.btnDestination_Click);
             // 
             // btnStaff
@@ -97,6 +98,7 @@ namespace ManagedScanDesktop
             this.btnStaff.Tag = 2;
             this.btnStaff.Text = "Staff";
             this.btnStaff.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnStaff.UseVisualStyleBackColor = true;
             this.btnStaff.Click += new System.EventHandler(this.btnDestination_Click);
             // 
             // btnContact
@@ -109,6 +111,7 @@ namespace ManagedScanDesktop
             this.btnContact.Tag = 1;
             this.btnContact.Text = "Contact";
             this.btnContact.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnContact.UseVisualStyleBackColor = true;
             this.btnContact.Click += new System.EventHandler(this.btnDestination_Click);
             // 
             // btnAgent
@@ -121,10 +124,13 @@ namespace ManagedScanDesktop
             this.btnAgent.Tag = 0;
             this.btnAgent.Text = "Agent";
             this.btnAgent.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnAgent.UseVisualStyleBackColor = true;
             this.btnAgent.Click += new System.EventHandler(this.btnDestination_Click);
             // 
             // SelectDestination
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.pbSchoolLogo);
             this.Controls.Add(this.lblSchoolName);
             this.Controls.Add(this.lblSchoolDetails);

@@ -58,6 +58,7 @@ namespace ManagedScanDesktop
             this.btnOK.Size = new System.Drawing.Size(75, 23);
             this.btnOK.TabIndex = 2;
             this.btnOK.Text = "Upload";
+            this.btnOK.UseVisualStyleBackColor = true;
             // 
             // btnCancel
             // 
@@ -67,10 +68,13 @@ namespace ManagedScanDesktop
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
             this.btnCancel.TabIndex = 3;
             this.btnCancel.Text = "Cancel";
+            this.btnCancel.UseVisualStyleBackColor = true;
             // 
             // frmFilesFound
             // 
             this.AcceptButton = this.btnOK;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(484, 261);
             this.Controls.Add(this.lblFilesFound);

@@ -63,6 +63,8 @@ namespace ManagedScanDesktop
             // 
             // frmNotifications
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Info;
             this.ClientSize = new System.Drawing.Size(330, 120);
             this.Controls.Add(this.pbImage);
