@@ -139,6 +139,10 @@ namespace Tests
             Assert.Equal(new[] { "sarah.hughes@example.org", "s.hughes@work.example.com" }, bridge.GetPersonEmailAddresses(1001));
             Assert.Equal(new[] { "rachel.bennett@example.org", "tom.hughes@example.org" }, bridge.GetPersonEmailAddresses(1002));
             Assert.Equal("07700900201", bridge.GetContactPhoneNumber(1001));
+            // Sarah Hughes is also Oliver's contact, at a lower rank than for Amelia.
+            School.LinkContact("1002", "2001", 2);
+            bridge.Initialize("admin", "admin");
+            Assert.Equal("07700900202", bridge.GetContactPhoneNumber(1002));
             Assert.Equal(new[] { "1001", "1002" }, bridge.GetGroupMembers(1));
         }
 

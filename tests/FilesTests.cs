@@ -160,6 +160,17 @@ namespace Tests
             Assert.False(File.Exists(yes));
             Assert.Equal("Upload", NextText());
             Assert.Equal("Details", desktop.Field<object>("visiblepanel").ToString());
+
+            // A file that the records refuse is kept, and no success is reported.
+            desktop.Run(() => Private.Click(desktop.Form, "btnMainMenuCancel_Click"));
+            desktop.Messages.Clear();
+            string refused = School.Attachment("refused.pdf");
+            desktop.Drop(refused);
+            ToDetails();
+            desktop.Run(() => desktop.Field<DocumentDetails>("documentDetails").DocType = "GONE");
+            desktop.Next();
+            Assert.True(File.Exists(refused));
+            Assert.Equal("Error: The document has no valid document type. - Error when trying to save document", desktop.Messages.Single());
         }
 
         [Fact]

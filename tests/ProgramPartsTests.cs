@@ -74,6 +74,12 @@ namespace Tests
         }
 
         [Fact]
+        public void ASquareLogoIsScaledToTheBox()
+        {
+            Assert.Equal(new[] { 100, 100 }, Extensions.ImageResize(400, 400));
+        }
+
+        [Fact]
         public void BothPluginLoadersFindTheirPluginInAWindowsStylePath()
         {
             string folder = Path.Combine(Path.GetTempPath(), "app-" + Guid.NewGuid().ToString("N"));
@@ -82,6 +88,8 @@ namespace Tests
             {
                 foreach (string dll in new[] { "SimsBridge.dll", "SIMS.Entities.dll", "SIMS.Processes.dll", "InvuInterfacePlugin.dll" })
                     File.Copy(Path.Combine(School.Base, dll), Path.Combine(folder, "Dlls", dll));
+                // A dll that is not a .NET assembly is passed over.
+                File.WriteAllText(Path.Combine(folder, "Dlls", "Native.dll"), "native");
 
                 GenericPluginServices records = new GenericPluginServices();
                 records.FindPlugins(folder + @"\Dlls\", false);

@@ -163,7 +163,9 @@ namespace Tests
         [Fact]
         public void SettingsShowAndSaveTheConfiguration()
         {
-            desktop = Desktop.Start("<DeleteFile>2</DeleteFile><allowScans>1</allowScans><DealerName>Dealer Ltd</DealerName>");
+            // The demo logo was moved away since it was chosen.
+            string logo = Path.Combine(Path.GetTempPath(), "moved-logo.png");
+            desktop = Desktop.Start("<DeleteFile>2</DeleteFile><allowScans>1</allowScans><DealerName>Dealer Ltd</DealerName><DemoSchoolLogo>" + logo + "</DemoSchoolLogo>");
             desktop.Answer = dialog =>
             {
                 Assert.Equal(2, Private.Get<ComboBox>(dialog, "ddlDeleteFile").SelectedIndex);
@@ -180,6 +182,7 @@ namespace Tests
             Assert.Equal(Path.GetDirectoryName(School.DataFile), (string)config.Element("hotFolderPath"));
             Assert.Equal("2", (string)config.Element("DeleteFile"));
             Assert.Equal("1", (string)config.Element("allowScans"));
+            Assert.Equal(logo, (string)config.Element("DemoSchoolLogo"));
         }
 
         /// <summary>Minimises the window, as its minimise button does, until it is hidden in the tray.</summary>

@@ -34,6 +34,15 @@ namespace Tests
             return XDocument.Load(DataFile).Root.Element("Documents").Elements().ToArray();
         }
 
+        /// <summary>Makes the contact the pupil's first contact, for correspondence, with this priority.</summary>
+        public static void LinkContact(string pupil, string contact, int priority)
+        {
+            XDocument school = XDocument.Load(DataFile);
+            school.Root.Element("Pupils").Elements().Single(p => (string)p.Attribute("ID") == pupil).AddFirst(
+                new XElement("Contact", new XAttribute("ID", contact), new XAttribute("Priority", priority), new XAttribute("Correspondence", "true")));
+            school.Save(DataFile);
+        }
+
         public static string Attachment(string name)
         {
             string file = Path.Combine(Path.GetDirectoryName(DataFile), Guid.NewGuid().ToString("N") + "-" + name);

@@ -173,6 +173,9 @@ namespace Tests
             Assert.Equal(0, ((ListRecords[])Call("GetPupilMobileNumber", null, Param("PupilId", "1003")))[0].MatchedRecordCount);
             Assert.Equal(new[] { "2024" }, Column(((ListRecords[])Call("GetPupilAdmissionYear", null, Param("PupilId", "1001")))[0], 0));
             Assert.Equal(new[] { "1001", "1003" }, Column(((ListRecords[])Call("GetGroupMembers", null, Param("GroupId", "6")))[0], 0));
+            // Sarah Hughes is also Oliver's contact, at a lower rank than for Amelia.
+            School.LinkContact("1002", "2001", 2);
+            Assert.Equal(new[] { "07700900202" }, Column(((ListRecords[])Call("GetContactPhoneNumber", null, Param("PersonId", "1002")))[0], 0));
         }
 
         [Fact]

@@ -116,9 +116,13 @@ namespace Tests
 
             XDocument config = XDocument.Load(Config);
             config.Descendants(Asm + "codeBase").First().SetAttributeValue("href", "file:///" + records + "\\Gone.dll");
+            config.Descendants(Asm + "codeBase").Last().SetAttributeValue("version", "7.150.0.0");
             config.Save(Config);
             Assert.Equal(new[] { "Update Complete!" }, Run("/exe:ManagedScanDesktop.exe"));
             Assert.Equal("file:///" + records + "\\SIMS.Entities.dll", (string)Entries()[0].Element(Asm + "codeBase").Attribute("href"));
+            // The missing assembly's entry keeps its version.
+            Assert.Equal("7.150.0.0", (string)Entries()[1].Element(Asm + "codeBase").Attribute("version"));
+            Assert.Equal("7.150.0.0", (string)Entries()[1].Element(Asm + "bindingRedirect").Attribute("newVersion"));
         }
 
         [Fact]

@@ -15,6 +15,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TransportTypeIsAnAttributeAndLogonResultsAreWritten()
+        {
+            Assert.Contains("type=\"2\"", Serialise(new Transport { TransportType = 2 }));
+            Assert.Equal(3, ((Transport)new XmlSerializer(typeof(Transport)).Deserialize(new StringReader("<Transport type=\"3\" />"))).TransportType);
+
+            StandaloneLogonResult result = new StandaloneLogonResult { Credentials = new LoginCredentials { UserName = "admin" }, Response = SecurityInterface.LogonErrors.LogonSucceeded };
+            StandaloneLogonResult read = (StandaloneLogonResult)new XmlSerializer(typeof(StandaloneLogonResult)).Deserialize(new StringReader(Serialise(result)));
+            Assert.Equal("admin", read.Credentials.UserName);
+        }
+
+        [Fact]
         public void DataParamsTravelInsideReturnDatas()
         {
             Data data = new Data();

@@ -62,10 +62,9 @@ namespace GenericPluginMasterInterfaceNamespace
 			{
 				//Get FileName
 				FileName = DllFileNames[i];
-				// The extension check is case-sensitive, so a file ending in .DLL is skipped.
 				FileInfo fInfo = new FileInfo(FileName);
 				//Check to see if its dll. Can also check to see if file is valid .net	
-				if (fInfo.Extension.Equals(".dll"))
+				if (fInfo.Extension.Equals(".dll", StringComparison.OrdinalIgnoreCase))
 				{
 					//add plugin to availablePlugins
 					AddPlugin(FileName);
@@ -98,12 +97,12 @@ namespace GenericPluginMasterInterfaceNamespace
 		{
 			//Load assembly from the file, and find its type. Assume first type that
 			//implements our interface is the "one" to use
-			Assembly pluginAssembly = Assembly.LoadFrom(FileName);
+			Assembly pluginAssembly = null;
 
-			// LoadFrom is outside this block, so an unloadable file throws to the caller and ends
-			// the folder scan.
+			// A file that does not load, such as a native dll, is caught below and the scan goes on.
 			try
 			{
+				pluginAssembly = Assembly.LoadFrom(FileName);
 				// GetTypes throws if any type fails to load, and then nothing from this file is
 				// added.
 				foreach(Type pluginType in pluginAssembly.GetTypes())

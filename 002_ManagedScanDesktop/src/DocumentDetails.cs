@@ -59,6 +59,8 @@ namespace ManagedScanDesktop
                 dt.Rows.Add(kvp.Key, kvp.Value);
             }
 
+            // Folder mode leaves sorting on, and a bound combo box cannot be sorted.
+            cbDocType.Sorted = false;
             cbDocType.DataSource = dt;
             cbDocType.DisplayMember = "1";
             cbDocType.ValueMember = "0";
@@ -213,12 +215,12 @@ namespace ManagedScanDesktop
         private void cbDocType_SelectedIndexChanged(object sender, EventArgs e)
         {
             // In folder mode the items are plain strings with no ValueMember, so the shown text
-            // becomes DocType.
+            // becomes DocType, or "" with nothing selected.
             if (personType == 5)
             {
                 try
                 {
-                    DocType = cbDocType.SelectedItem.ToString();
+                    DocType = Convert.ToString(cbDocType.SelectedItem);
                 }
                 catch (Exception)
                 { }
@@ -293,7 +295,7 @@ namespace ManagedScanDesktop
 
         private void kryptonButton1_Click(object sender, EventArgs e)
         {
-            string test = cbDocType.SelectedValue.ToString();
+            string test = Convert.ToString(cbDocType.SelectedValue);
             string test2 = DocType.ToString();
         }
     }

@@ -497,7 +497,7 @@ namespace ManagedScanDesktop
 
         public static bool EmailValidation(string email)
         {
-            String expression = "[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?[a-z\\d]$";
+            String expression = "^[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?[a-z\\d]$";
             Match isMatch = Regex.Match(email.Trim(), expression, RegexOptions.IgnoreCase);
             if (isMatch.Success) return true;
             else return false;
@@ -809,7 +809,7 @@ namespace ManagedScanDesktop
                 Height = newHeight;
                 Width = Width / magnify;
             }
-            else if (Width > Height)
+            else
             {
                 double magnify = Width / newWidth;
                 Width = newWidth;

@@ -257,8 +257,8 @@ namespace ManagedScanDesktop {
         public static void ProcessParameters(string[] args) {
             if (args != null) {
                 if (args.Length > 0) {
-                    parametersWaiting = true;
                     parameters = args;
+                    parametersWaiting = true;
                 }
             }
         }
@@ -268,7 +268,7 @@ namespace ManagedScanDesktop {
             Process[] processes = Process.GetProcessesByName(current.ProcessName);
             foreach (Process process in processes) {
                 if (process.Id != current.Id) {
-                    if (Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == current.MainModule.FileName) {
+                    if (Assembly.GetExecutingAssembly().Location.Replace("/", @"\") == process.MainModule.FileName) {
                         return process;
                     }
                 }
@@ -774,7 +774,7 @@ namespace ManagedScanDesktop {
                                             }
                                         }
                                     } catch (Exception ex) {
-                                        ex.ToString();
+                                        MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     }
                                 } else {
                                     filesToBeUploaded = new string[1];
@@ -1266,7 +1266,7 @@ namespace ManagedScanDesktop {
                 Extensions.LogToFile("Exception caught:" + ex.Message);
                 configurationInformation.DemoData = true;
                 configurationInformation.SimsPath = @"C:\Program Files\SIMS\Sims .net";
-                configurationInformation.InvuServer = "LocaHost";
+                configurationInformation.InvuServer = "LocalHost";
             } finally {
                 if (reader != null) reader.Close();
             }
@@ -1309,9 +1309,10 @@ namespace ManagedScanDesktop {
         }
 
         private void writeConfig() {
+            XmlTextWriter writer = null;
             try {
                 string configPath = Extensions.GetAppDataFolder() + "config.xml";
-                XmlTextWriter writer = new XmlTextWriter(configPath, null);
+                writer = new XmlTextWriter(configPath, null);
                 writer.WriteStartDocument();
                 writer.WriteStartElement("configuration");
                 writer.WriteComment("Add <FirstRun> element in order to trigger the first run procedure");
@@ -1557,6 +1558,8 @@ namespace ManagedScanDesktop {
                 writer.Close();
             } catch (Exception ex) {
                 Extensions.LogToFile("Exception caught:" + ex.Message);
+            } finally {
+                if (writer != null) writer.Close();
             }
         }
 
@@ -1601,6 +1604,7 @@ namespace ManagedScanDesktop {
         private void SimsScanComplete(string[] files) {
             Cursor = Cursors.WaitCursor;
             bool errorsOccurred = false;
+            bool anyErrorsOccurred = false;
             int personID;
             Dictionary<string, WebClasses.StoredDataElement> standardDataStoredForFile = new Dictionary<string, WebClasses.StoredDataElement>();
 
@@ -1657,6 +1661,7 @@ namespace ManagedScanDesktop {
                                         docCategory = "";
                                         break;
                                     case 3:
+                                    case 4:
                                         personType = 3;
                                         docSubCat = Convert.ToInt32(packageRef);
                                         docCategory = selectDocumentCatagory.DocType;
@@ -1679,6 +1684,7 @@ namespace ManagedScanDesktop {
                                     }
 
                                 } catch (Exception innerEx) {
+                                    errorsOccurred = true;
                                     MessageBox.Show("Error: " + innerEx.Message.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 }
 
@@ -1692,7 +1698,8 @@ namespace ManagedScanDesktop {
                                     string surname = "";
 
                                     switch (selectdestination.PersonType) {
-                                        case 3: {
+                                        case 3:
+                                        case 4: {
                                                 SimsBridgeInterface.PupilInformation pupilInformation = plug.Instance.GetPupilInformation(id);
 
                                                 foreach (String option in configurationInformation.StudentStructure) {
@@ -2096,7 +2103,7 @@ namespace ManagedScanDesktop {
                             bool outputFileFound = true;
                             int j = 1;
                             while (outputFileFound) {
-                                if (!File.Exists(rootFolderPath + supplierName + "\\" + documentType + "\\" + invoiceNumber + "_" + j + ".pdf")) {
+                                if (!File.Exists(rootFolderPath + supplierName + "\\" + documentType + "\\" + invoiceNumber + "_" + j + Path.GetExtension(file))) {
                                     string[] fileExtension = file.Split(new char[] { '.' });
                                     string extensionType = fileExtension[fileExtension.Length - 1];
 
@@ -2130,13 +2137,14 @@ namespace ManagedScanDesktop {
                                     File.Delete(file);
                             }
                         }
+                    if (errorsOccurred) anyErrorsOccurred = true;
                 } else {
                     MessageBox.Show("No document to upload", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
             Cursor = Cursors.Default;
 
-            if (!errorsOccurred) {
+            if (!anyErrorsOccurred) {
                 MessageBox.Show("Document(s) uploaded sucessfully", "", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
 
@@ -2499,7 +2507,7 @@ namespace ManagedScanDesktop {
                     contextMenuBase.Items.Clear();
                 }
                 this.ContextMenuStrip = contextMenuBase;
-                if (!string.IsNullOrEmpty(configurationInformation.HotFolderPath)) {
+                if (!string.IsNullOrEmpty(configurationInformation.HotFolderPath) && Directory.Exists(Environment.ExpandEnvironmentVariables(configurationInformation.HotFolderPath))) {
                     DirectoryInfo hotDir = new DirectoryInfo(Environment.ExpandEnvironmentVariables(configurationInformation.HotFolderPath));
                     foreach (FileInfo hotFile in hotDir.GetFiles()) {
                         string fullName = hotFile.FullName;

@@ -85,7 +85,7 @@ namespace ManagedScanDesktop
             if (!demoData) return;
             if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolName)) lblSchoolName.Text = configurationInformation.DemoSchoolName;
             if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolText)) lblSchoolDetails.Text = configurationInformation.DemoSchoolText;
-            if (!string.IsNullOrEmpty(configurationInformation.DemoSchoolLogo))
+            if (System.IO.File.Exists(configurationInformation.DemoSchoolLogo))
             {
                 pbSchoolLogo.Image = Image.FromFile(configurationInformation.DemoSchoolLogo);
                 pbSchoolLogo.Size = new Size(configurationInformation.DemoLogoWidth, configurationInformation.DemoLogoHeight);

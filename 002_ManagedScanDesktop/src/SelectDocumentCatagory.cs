@@ -250,7 +250,7 @@ namespace ManagedScanDesktop
             // Kept so that picking a subcategory can restore DocType.
             passedDocType = doctype;
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            docSubCatagories = plug.Instance.GetPupilSubDocumentCatagories(personID, DocType);
+            docSubCatagories = plug.Instance.GetPupilSubDocumentCatagories(personID, doctype);
             DisplayDocumentSubSections();
             this.Cursor = System.Windows.Forms.Cursors.Default;
         }

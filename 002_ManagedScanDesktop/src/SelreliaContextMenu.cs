@@ -92,6 +92,8 @@ namespace ManagedScanDesktop
                         }
                     }
 
+                    // The old strip is replaced below: disposing it releases its items, fonts and handle.
+                    contextMenuBase.Dispose();
                     contextMenuBase.Items.Clear();
 
                     
@@ -103,10 +105,10 @@ namespace ManagedScanDesktop
                 // the user sees.
                 this.ContextMenuStrip = contextMenuBase;
 
-                if (!string.IsNullOrEmpty(hotFolderPath))
+                if (!string.IsNullOrEmpty(hotFolderPath) && Directory.Exists(Environment.ExpandEnvironmentVariables(hotFolderPath)))
                 {
                     // Environment variables in the path are expanded first. GetFiles lists only
-                    // the top level, and a folder that no longer exists throws into displayError.
+                    // the top level; a folder that no longer exists is left out.
                     DirectoryInfo directory = new DirectoryInfo(Environment.ExpandEnvironmentVariables(hotFolderPath));
                     foreach (FileInfo file in directory.GetFiles())
                     {

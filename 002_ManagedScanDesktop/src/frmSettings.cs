@@ -359,7 +359,8 @@ namespace ManagedScanDesktop
             {
                 tbDemoLogo.Text = configurationInformation.DemoSchoolLogo;
 
-                pictureBox1.Image = Image.FromFile(configurationInformation.DemoSchoolLogo);
+                if (System.IO.File.Exists(configurationInformation.DemoSchoolLogo))
+                    pictureBox1.Image = Image.FromFile(configurationInformation.DemoSchoolLogo);
                 pictureBox1.Height = configurationInformation.DemoLogoHeight;
                 pictureBox1.Width = configurationInformation.DemoLogoWidth;
 
@@ -639,7 +640,8 @@ namespace ManagedScanDesktop
                 catch (Exception ex)
                 {
                     Extensions.LogToFile("Exception Caught: " + ex.Message);
-                    
+                    MessageBox.Show("The Invu plugin could not be loaded from the Dlls folder.", "Invu Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    cbInvuEnabled.Checked = false;
                 }
             }
             else
@@ -674,7 +676,7 @@ namespace ManagedScanDesktop
                         MessageBox.Show("Please enter the domain, username and password for INVU", "Enter Information", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
-                ListFolders();
+                if (InvuLoggedIn) ListFolders();
 
             }
             catch (Exception ex)
@@ -921,6 +923,7 @@ namespace ManagedScanDesktop
                     int height = image.Size.Height;
 
                     int width = image.Size.Width;
+                    image.Dispose();
 
                     int[] dimensions = Extensions.ImageResize(height,width);
                     pictureBox1.Size = new Size(dimensions[1],dimensions[0]);
@@ -976,7 +979,7 @@ namespace ManagedScanDesktop
         /// <param name="e">Event</param>
         private void ddlStandardDoc_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (configurationInformation.InvuBool)
+            if (configurationInformation.InvuBool && ddlStandardDoc.SelectedItem != null)
             {
                 //Set standard document in object
                 configurationInformation.StandardDocumentText = ((DataRowView)ddlStandardDoc.SelectedItem).Row[1].ToString();
@@ -1015,6 +1018,7 @@ namespace ManagedScanDesktop
                     int height = image.Size.Height;
 
                     int width = image.Size.Width;
+                    image.Dispose();
 
                     dealerimageSize = Extensions.ImageResize(height, width);
                     pictureBox2.Size = new Size(dealerimageSize[1], dealerimageSize[0]);

@@ -869,9 +869,13 @@ namespace SimsBridge
 
                 Entities.StudentRelationships relationships = null;
                 relationships = edit.Contact.Relationships;
-                // Only the contact's first relationship supplies the priority, whichever pupil
-                // that relationship belongs to. A contact with no relationships throws here.
-                Entities.StudentRelationshipExt relationship = (Entities.StudentRelationshipExt)relationships.Value[0];
+                // The contact's relationship with this pupil supplies the priority; a contact with
+                // none is skipped.
+                Entities.StudentRelationshipExt relationship = null;
+                for (int i = 0; i < relationships.Value.Count; i++)
+                    if (((Entities.StudentRelationshipExt)relationships.Value[i]).Student.PersonID == personId)
+                        relationship = (Entities.StudentRelationshipExt)relationships.Value[i];
+                if (relationship == null) continue;
 
                 if (person.Correspondence == true)
                 {

@@ -1218,8 +1218,13 @@ namespace SIMSInterface
                 editContact.Populate(summary);
                 StudentRelationships relationships = null;
                 relationships = editContact.Contact.Relationships;
-                // Only the contact's first relationship supplies the priority.
-                StudentRelationshipExt relation = (StudentRelationshipExt)relationships.Value[0];
+                // The contact's relationship with this pupil supplies the priority; a contact with
+                // none is skipped.
+                StudentRelationshipExt relation = null;
+                for (int i = 0; i < relationships.Value.Count; i++)
+                    if (((StudentRelationshipExt)relationships.Value[i]).Student.PersonID == personId)
+                        relation = (StudentRelationshipExt)relationships.Value[i];
+                if (relation == null) continue;
 
                 foreach (Telephone telephone in editContact.Contact.Phones.Value)
                 {

@@ -81,9 +81,8 @@ namespace UpdateManagedScanDesktop
                     System.IO.File.Move(System.Windows.Forms.Application.StartupPath + "\\config.xml", AppDataPath + "Config.xml");
                 }
 
-                // File.Move throws if Config.xml already exists in the shared folder. The catch
-                // logs it, and the remaining moves in this block are skipped.
-                if ( System.IO.File.Exists(System.Windows.Forms.Application.ExecutablePath + ".config.xml"))
+                // Likewise moved only when no shared copy exists, so the data files below still move.
+                if ( System.IO.File.Exists(System.Windows.Forms.Application.ExecutablePath + ".config.xml") && !System.IO.File.Exists(AppDataPath + "Config.xml"))
                 {
                     System.IO.File.Move(System.Windows.Forms.Application.ExecutablePath + ".config.xml", AppDataPath + "Config.xml");
                 }
@@ -435,6 +434,8 @@ namespace UpdateManagedScanDesktop
                         {
                             Extension.LogToFile("(While updating .config file) " + tname + ".dll missing - this means Captia Removed it from SIMS server");
                             Extension.LogToFile(path + "\\" + tname + ".dll");
+                            // The entry keeps the version it has.
+                            tver = tnav.Value;
                         }
                         else
                             tver = System.Diagnostics.FileVersionInfo.GetVersionInfo(path + "\\" + tname + ".dll").FileVersion;
@@ -445,8 +446,6 @@ namespace UpdateManagedScanDesktop
                     }
                     
 
-                    // When the dll is missing, tver still holds the previous entry's version, or
-                    // "" for the first entry, and that value is written here.
                     tnav.SetValue(tver);
 
                     tnav.MoveToParent();

@@ -9,7 +9,6 @@ namespace WebClasses
 	[XmlInclude(typeof(TransportParam))]
 	public class Transport
 	{
-		[XmlAttribute(AttributeName="type")]
 		int transportType;
 		/// <summary>
 		/// XmlInclude on the class lets the serializer accept TransportParam types for this array.
@@ -21,6 +20,7 @@ namespace WebClasses
 		/// <summary>
 		/// The type is a plain int, and nothing here limits which values are allowed.
 		/// </summary>
+		[XmlAttribute(AttributeName="type")]
 		public int TransportType{
 			get{return transportType; }
 			set{ transportType = value; }

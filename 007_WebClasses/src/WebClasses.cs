@@ -821,6 +821,10 @@ namespace WebClasses
 			set { this.tokens = value; }
 		}
 
+		/// <summary>
+		/// XmlSerializer cannot write a dictionary, so the fields stay out of the XML.
+		/// </summary>
+		[XmlIgnore]
 		public System.Collections.Generic.Dictionary<string, string> DataFields
 		{
 			get { return this.dataFields; }
