@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Collections = System.Collections;
-using AgencyEntities = SIMS.Entities;
 using SimsBridgeInterface;
-using SchoolEntities = SIMS.Entities;
-using SchoolProcesses = SIMS.Processes;
-using Xml = System.Xml;
 using Processes = SIMS.Processes;
 using Entities = SIMS.Entities;
 using System.Data;
-using System.Xml.Schema;
 using System.Drawing;
-using System.Collections.Generic;
 using System.Xml;
 using System.Collections;
 
@@ -78,8 +71,7 @@ namespace SimsBridge
         {
             SIMS.Processes.MaintainHomeSchool homeSchool = new SIMS.Processes.MaintainHomeSchool();
             homeSchool.Load(ReturnSchoolId(), true, "SCH:HOME");
-            Image splashImage = homeSchool.HomeSchool.Logo;
-            return splashImage;
+            return homeSchool.HomeSchool.Logo;
         }
 
         /// <summary>
@@ -89,19 +81,19 @@ namespace SimsBridge
         public SimsBridgeInterface.SimsSetupData ReturnSetupData()
         {
             SimsBridgeInterface.SimsSetupData setupData = new SimsBridgeInterface.SimsSetupData();  
-            Dictionary<string, string> tempString = new Dictionary<string, string>();
+            Dictionary<string, string> descriptions = new Dictionary<string, string>();
             foreach (Entities.DocumentType documentType in Entities.DocManagementCache.GetDocumentTypes())
             {
-                tempString.Add(documentType.Code, documentType.Description);
+                descriptions.Add(documentType.Code, documentType.Description);
             }
-            setupData.DocumentTypes = tempString;
+            setupData.DocumentTypes = descriptions;
 
-            tempString = new Dictionary<string, string>();
+            descriptions = new Dictionary<string, string>();
             foreach (Entities.DocumentStatus documentStatus in SIMS.Entities.DocManagementCache.DocumentStatuss)
             {
-                tempString.Add(documentStatus.Code, documentStatus.Description);
+                descriptions.Add(documentStatus.Code, documentStatus.Description);
             }
-            setupData.DocumentStatuses = tempString;
+            setupData.DocumentStatuses = descriptions;
 
             SIMS.Processes.StudentBrowseProcess studentBrowse = new SIMS.Processes.StudentBrowseProcess();
             
@@ -388,7 +380,7 @@ namespace SimsBridge
                 int pupilId = int.Parse(pupilIds[0]);
                 SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
                 SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-                Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+                studentInfo.Load(entity, DateTime.Now);
 
                 // Each group of categories needs update rights on its domain, and only appears
                 // when the pupil has at least one record of that kind.
@@ -501,7 +493,7 @@ namespace SimsBridge
 
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.Person(pupilId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             // string.Compare with no options is case-sensitive, so the codes must match the exact
             // strings used in GetPupilDocumentCatagories.
@@ -610,11 +602,11 @@ namespace SimsBridge
                 sen.Load(oid, DateTime.Now);
                 for (int i = 0; i < sen.Student.SENEvents.Value.Count; i++)
                 {
-                    Entities.SENEvent event1 = (Entities.SENEvent)sen.Student.SENEvents.Item(i);
-                    dataTable.Rows.Add(new object[] { event1.EventID.ToString(),
-                        event1.EventDate.ToString("dd/MM/yyyy") + "   " + 
-                        event1.EventType.Description + "   " +
-                        event1.Comments});
+                    Entities.SENEvent senEvent = (Entities.SENEvent)sen.Student.SENEvents.Item(i);
+                    dataTable.Rows.Add(new object[] { senEvent.EventID.ToString(),
+                        senEvent.EventDate.ToString("dd/MM/yyyy") + "   " + 
+                        senEvent.EventType.Description + "   " +
+                        senEvent.Comments});
 
                 }
             }
@@ -625,11 +617,11 @@ namespace SimsBridge
                 sen.Load(oid, DateTime.Now);
                 for (int i = 0; i < sen.Student.SENGiftEvents.Value.Count; i++)
                 {
-                    Entities.SENEvent event1 = (Entities.SENEvent)sen.Student.SENGiftEvents.Item(i);
-                    dataTable.Rows.Add(new object[] { event1.EventID.ToString(),
-                        event1.EventDate.ToString("dd/MM/yyyy") + "   " + 
-                        event1.EventType.Description + "   " +
-                        event1.Comments});
+                    Entities.SENEvent senEvent = (Entities.SENEvent)sen.Student.SENGiftEvents.Item(i);
+                    dataTable.Rows.Add(new object[] { senEvent.EventID.ToString(),
+                        senEvent.EventDate.ToString("dd/MM/yyyy") + "   " + 
+                        senEvent.EventType.Description + "   " +
+                        senEvent.Comments});
 
                 }
             }
@@ -849,14 +841,12 @@ namespace SimsBridge
         {
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(personId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             String Tel = null;
             // Starts at 11, so only contacts with a priority of 10 or lower can supply a number. A
             // lower priority replaces the number found so far.
-            Int32 MinorityContactPriority = 11;
-
-            string finalNumber = null;
+            Int32 lowestContactPriority = 11;
 
             // Loop through each of the people for the pupil looking for the Correspondence contact
 
@@ -888,31 +878,16 @@ namespace SimsBridge
                         if ((String.Compare(phone.Location.CodeAttribute.Value, "M")) == 0)
                         {
 
-                            if (relationship.Priority < MinorityContactPriority)
+                            if (relationship.Priority < lowestContactPriority)
                             {
                                 Tel = phone.Number.ToString();
-                                MinorityContactPriority = relationship.Priority;
+                                lowestContactPriority = relationship.Priority;
                             }
                         }
                     }
                 }
             }
-            // finalNumber is never assigned, so in practice the result is Tel or null.
-            if (!((finalNumber == null) && (Tel == null)))
-            {
-                if (Tel != null)
-                {
-                    return Tel;
-                }
-                else
-                {
-                    return finalNumber;
-                }
-            }
-            else
-            {
-                return null;
-            }
+            return Tel;
         }
         
         
@@ -953,7 +928,7 @@ namespace SimsBridge
         {
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             return studentInfo.Student.DateOfAdmission.Year.ToString();
         }
@@ -974,7 +949,7 @@ namespace SimsBridge
 
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             //get contact details
             int maxPriority = 100;
@@ -997,7 +972,7 @@ namespace SimsBridge
                 string WorkAddr = "";
                 string OtherAddr = "";
                 string homeTelephone = "";
-                string Correpondence = "1";
+                string correspondence = "1";
                 // A contact may have relationships with several pupils, so only the relationship
                 // with this pupil is used.
                 for (int i = 0; i < relationships.Value.Count; i++)
@@ -1060,7 +1035,7 @@ namespace SimsBridge
                             }
                             else
                             {   
-                                Correpondence = "0";
+                                correspondence = "0";
                             }
                         }
 
@@ -1079,7 +1054,7 @@ namespace SimsBridge
                             }
                             else
                             {
-                                Correpondence = "0";
+                                correspondence = "0";
                             }
                         }
 
@@ -1089,7 +1064,7 @@ namespace SimsBridge
                                                 OtherAddr,
                                                 ID, 
                                                 homeTelephone,
-                                                Correpondence,
+                                                correspondence,
                                                 relationship.Priority.ToString()
                         });
                     }
@@ -1111,7 +1086,7 @@ namespace SimsBridge
             {
                 studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
                 SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-                Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+                studentInfo.Load(entity, DateTime.Now);
                 if (studentInfo != null && studentInfo.Student != null)
                 {
                     pupilInformation.Forename = studentInfo.Student.Forename;
@@ -1145,10 +1120,7 @@ namespace SimsBridge
 
                     try
                     {
-                        string sPhoneNumber;
-                        sPhoneNumber = GetPupilMobileNumber(pupilId); //Get Mobile Number data
-
-                        pupilInformation.MobileNumber = sPhoneNumber;
+                        pupilInformation.MobileNumber = GetPupilMobileNumber(pupilId); //Get Mobile Number data
                     }
                     catch { }
 
@@ -1179,7 +1151,7 @@ namespace SimsBridge
         {
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             SIMS.Entities.TelephoneCollection phones = studentInfo.Student.Communication.Phones;
             string sPhoneNumber = null;
@@ -1193,13 +1165,7 @@ namespace SimsBridge
                 }
             }
 
-          if (sPhoneNumber == null)
-          {
-              return null;
-          }
-          else {
-              return sPhoneNumber;
-          }
+            return sPhoneNumber;
 
         }
 
@@ -1211,7 +1177,7 @@ namespace SimsBridge
         {
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(personId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
             System.Collections.ArrayList emailAddresses = new System.Collections.ArrayList();
              //get contact details
             foreach (Entities.StudentContact person in studentInfo.Student.StudentContacts.Value)
@@ -1252,7 +1218,7 @@ namespace SimsBridge
         {
             SIMS.Processes.EditStudentInformationReadOnly studentInfo = new SIMS.Processes.EditStudentInformationReadOnly();
             SIMS.Entities.IIDEntity entity = new SIMS.Entities.PersonID(pupilId);
-            Processes.StudentEditResult result = studentInfo.Load(entity, DateTime.Now);
+            studentInfo.Load(entity, DateTime.Now);
 
             SIMS.Entities.EMailCollection emails = studentInfo.Student.Communication.Emails;
             string[] emailAddresses = new string[3];
