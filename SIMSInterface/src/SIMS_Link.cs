@@ -663,10 +663,10 @@ namespace SIMSInterface
             if (dynamicTable == null)
             {
                 dynamicTableExists = false;
-                SIMS.Processes.BrowseContacts BrowseContacts = new SIMS.Processes.BrowseContacts();
+                SIMS.Processes.BrowseContacts browseContacts = new SIMS.Processes.BrowseContacts();
                 // Every search field is the wildcard, so the cached table holds all contacts.
                 // Narrowing happens only through SearchValue on surname.
-                BrowseContacts.Search(Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny);
+                browseContacts.Search(Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny);
 
                 dynamicTable = new DataTable(macAddress + returnName() + "SIMS1");
                 for (int z = 0; z < 4; z++)
@@ -674,8 +674,8 @@ namespace SIMSInterface
                     dynamicTable.Columns.Add(z.ToString());
                 }
 
-                ContactsDetails = new SimsContactDetail[BrowseContacts.ContactSummarys.Count];
-                foreach (ContactSummary a in BrowseContacts.ContactSummarys)
+                ContactsDetails = new SimsContactDetail[browseContacts.ContactSummarys.Count];
+                foreach (ContactSummary a in browseContacts.ContactSummarys)
                 {
                     //important that the order matches the below
                     object[] temp = new object[4];
@@ -698,10 +698,9 @@ namespace SIMSInterface
                 list.Values[m].Values = new string[0];
             }
 
-            DataTable dt = dynamicTable;
             // A surname-prefix search, sorted by surname. An empty SearchValue gives the pattern
             // '*', which matches every row.
-            data = dt.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
+            data = dynamicTable.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
             // MatchedRecordCount is the total number of matches before paging, so the caller can
             // size its pager even when this page is empty.
             list.MatchedRecordCount = data.Length;
@@ -766,10 +765,10 @@ namespace SIMSInterface
                 dynamicTableExists = false;
 
                 // Staff list, same paging and caching scheme as contacts, cached under "SIMS2".
-                SIMS.Processes.BrowseEmployee BrowseStaff = new SIMS.Processes.BrowseEmployee();
+                SIMS.Processes.BrowseEmployee browseStaff = new SIMS.Processes.BrowseEmployee();
                 // AllEmployees with every field as the wildcard loads all staff as at now, so the
                 // cache covers everyone.
-                BrowseStaff.Load(EmployeeFilter.AllEmployees, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, false, System.DateTime.Now);
+                browseStaff.Load(EmployeeFilter.AllEmployees, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, Cache.WildcardAny, false, System.DateTime.Now);
      
                 dynamicTable = new DataTable(macAddress + returnName() + "SIMS2");
                 for (int z = 0; z < 5; z++)
@@ -777,8 +776,8 @@ namespace SIMSInterface
                     dynamicTable.Columns.Add(z.ToString());
                 }
 
-                StaffDetails = new SimsStaffDetail[BrowseStaff.Employees.Count];
-                foreach (EmployeeSummary a in BrowseStaff.Employees)
+                StaffDetails = new SimsStaffDetail[browseStaff.Employees.Count];
+                foreach (EmployeeSummary a in browseStaff.Employees)
                 {
                     //important that the order matches the below
                     object[] temp = new object[5];
@@ -801,8 +800,7 @@ namespace SIMSInterface
                 list.Values[m].Values = new string[0];
             }
 
-            DataTable dt = dynamicTable;
-            data = dt.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
+            data = dynamicTable.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
             list.MatchedRecordCount = data.Length;
 
             if (listParams.OffsetValue >= data.Length) // no more data, will not throw errors, just will not return any more data
@@ -855,10 +853,10 @@ namespace SIMSInterface
             if (dynamicTable == null)
             {
                 dynamicTableExists = false;
-                SIMS.Processes.BrowseAgent BrowseAgent = new SIMS.Processes.BrowseAgent();
+                SIMS.Processes.BrowseAgent browseAgent = new SIMS.Processes.BrowseAgent();
                 // Agents list, cached under "SIMS0". The empty string and the new Agency() leave
                 // those two criteria unset, and the other fields are wildcards.
-                BrowseAgent.Browse(Cache.WildcardAny, Cache.WildcardAny, "", Cache.WildcardAny, new Agency(), false, System.DateTime.Now);
+                browseAgent.Browse(Cache.WildcardAny, Cache.WildcardAny, "", Cache.WildcardAny, new Agency(), false, System.DateTime.Now);
      
                 dynamicTable = new DataTable(macAddress + returnName() + "SIMS0");
                 for (int z = 0; z < 4; z++)
@@ -866,8 +864,8 @@ namespace SIMSInterface
                     dynamicTable.Columns.Add(z.ToString());
                 }
 
-                AgentDetails = new SimsAgentDetail[BrowseAgent.Agents.Count];
-                foreach (AgentSummary a in BrowseAgent.Agents)
+                AgentDetails = new SimsAgentDetail[browseAgent.Agents.Count];
+                foreach (AgentSummary a in browseAgent.Agents)
                 {
                     //important that the order matches the below
                     object[] temp = new object[4];
@@ -888,8 +886,7 @@ namespace SIMSInterface
                 list.Values[m].Values = new string[0];
             }
 
-            DataTable dt = dynamicTable;
-            data = dt.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
+            data = dynamicTable.Select("[" + dynamicTable.Columns[1].ColumnName + "] LIKE '" + EscapeFilterValue(listParams.SearchValue) + "*'", "[" + dynamicTable.Columns[1].ColumnName + "] ASC");
             list.MatchedRecordCount = data.Length;
 
             if (listParams.OffsetValue >= data.Length) // no more data, will not throw errors, just will not return any more data
@@ -1018,13 +1015,13 @@ namespace SIMSInterface
             if (dynamicTable == null)
             {
                 dynamicTableExists = false;
-                SIMS.Processes.StudentBrowseProcess GetStudents = new SIMS.Processes.StudentBrowseProcess();
+                SIMS.Processes.StudentBrowseProcess studentBrowse = new SIMS.Processes.StudentBrowseProcess();
 
                 SIMS.Entities.StudentSummarys studentSummaries;
 
                 // Only status narrows this load. Surname, forename, reg, year, house and tier are
                 // all wildcards, and the other filters are applied to the table afterwards.
-                studentSummaries = GetStudents.GetStudents(status, Cache.WildcardAny, Cache.WildcardAny, GetStudents.RegistrationGroupAny.Code, GetStudents.YearGroupAny.Code, GetStudents.HouseAny.Code, GetStudents.TierAny.Code, System.DateTime.Now, false);
+                studentSummaries = studentBrowse.GetStudents(status, Cache.WildcardAny, Cache.WildcardAny, studentBrowse.RegistrationGroupAny.Code, studentBrowse.YearGroupAny.Code, studentBrowse.HouseAny.Code, studentBrowse.TierAny.Code, System.DateTime.Now, false);
 
                 dynamicTable = new DataTable(macAddress + returnName() + "SIMS3");
                 for (int z = 0; z < 7; z++)
@@ -1175,9 +1172,9 @@ namespace SIMSInterface
            
             try
             {
-                SIMS.Processes.TPGroupManagement TPGroupManagement = new SIMS.Processes.TPGroupManagement();
+                SIMS.Processes.TPGroupManagement groupManagement = new SIMS.Processes.TPGroupManagement();
 
-                returnVal[0].Values[0].Values = new string[] { TPGroupManagement.GetXmlGroups(DateTime.Now, "User") };
+                returnVal[0].Values[0].Values = new string[] { groupManagement.GetXmlGroups(DateTime.Now, "User") };
 
                 returnVal[0].MatchedRecordCount = 1;
             }
@@ -1207,10 +1204,10 @@ namespace SIMSInterface
             // Priorities start at 11, so only a relationship priority of 10 or below is ever
             // chosen, and a lower number wins. Mobile numbers (location code "M") and other
             // numbers are tracked separately.
-            int priority = 11;
-            String telephoneNumber = null;
-            int mPriority = 11;
-            String mTelephoneNumber = null;
+            int mobilePriority = 11;
+            String mobileNumber = null;
+            int otherPriority = 11;
+            String otherNumber = null;
             foreach (StudentContact contact in student.Student.StudentContacts.Value)
             {
                 ContactSummary summary = new ContactSummary(contact.ContactPerson);
@@ -1230,18 +1227,18 @@ namespace SIMSInterface
                 {
                     if (String.Compare(telephone.Location.CodeAttribute.Value, "M") == 0)
                     {
-                        if (relation.Priority < priority)
+                        if (relation.Priority < mobilePriority)
                         {
-                            telephoneNumber = telephone.Number.ToString();
-                            priority = relation.Priority;
+                            mobileNumber = telephone.Number.ToString();
+                            mobilePriority = relation.Priority;
                         }
                     }
                     else
                     {
-                        if (relation.Priority < mPriority)
+                        if (relation.Priority < otherPriority)
                         {
-                            mTelephoneNumber = telephone.Number.ToString();
-                            mPriority = relation.Priority;                        
+                            otherNumber = telephone.Number.ToString();
+                            otherPriority = relation.Priority;                        
                         }
                     }
                 }
@@ -1249,12 +1246,12 @@ namespace SIMSInterface
 
             // A mobile number is returned when one was found. Otherwise the best other number is
             // returned. With neither, the result is an empty list with count 0.
-            if (mTelephoneNumber != null || telephoneNumber != null)
+            if (otherNumber != null || mobileNumber != null)
             {
-                if (telephoneNumber != null)
-                    list[0].Values[0].Values = new String[] { telephoneNumber };
+                if (mobileNumber != null)
+                    list[0].Values[0].Values = new String[] { mobileNumber };
                 else
-                    list[0].Values[0].Values = new String[] { mTelephoneNumber };
+                    list[0].Values[0].Values = new String[] { otherNumber };
                     
                 list[0].MatchedRecordCount = 1;
             }
@@ -1334,9 +1331,9 @@ namespace SIMSInterface
                 // The request names just one base group, and groupID is an int, so the text
                 // spliced into the XML is only digits and an optional minus sign.
                 doc.LoadXml("<BaseGroups><BaseGroupID>" + groupID + "</BaseGroupID></BaseGroups>");
-                SIMS.Processes.TPGroupManagement TPGroupManagement = new SIMS.Processes.TPGroupManagement();
+                SIMS.Processes.TPGroupManagement groupManagement = new SIMS.Processes.TPGroupManagement();
                 String result;
-                result = TPGroupManagement.GetXmlMemberships(System.DateTime.Now, doc);
+                result = groupManagement.GetXmlMemberships(System.DateTime.Now, doc);
 
                 doc.LoadXml(result);
                 XmlElement elem = doc.DocumentElement;
@@ -1619,44 +1616,44 @@ namespace SIMSInterface
                     more.Add("1");
                 }
 
-                SIMS.Processes.EditSENStudent SENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 // The SEN load takes a Person entity, while the medical, exclusion and behaviour
                 // loads use PersonID.
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                SENDatails.Load(StudentSummaryEntity, System.DateTime.Now);
-                if (SENDatails.Student.SENReviews.Value.Count > 0)
+                senDetails.Load(StudentSummaryEntity, System.DateTime.Now);
+                if (senDetails.Student.SENReviews.Value.Count > 0)
                 {
                     names.Add("SEN Reviews");
                     ids.Add("SENREVW");
                     more.Add("1");
                 }
 
-                if (SENDatails.Student.SENStatements.Value.Count > 0)
+                if (senDetails.Student.SENStatements.Value.Count > 0)
                 {
                     names.Add("SEN Statements");
                     ids.Add("SENSTMT");
                     more.Add("1");
                 }
 
-                if (SENDatails.Student.SENProvisions.Value.Count > 0)
+                if (senDetails.Student.SENProvisions.Value.Count > 0)
                 {
                     names.Add("SEN Provision");
                     ids.Add("SENPROV");
                     more.Add("1");
                 }
-                if (SENDatails.Student.SENEvents.Value.Count > 0)
+                if (senDetails.Student.SENEvents.Value.Count > 0)
                 {
                     names.Add("SEN Events");
                     ids.Add("SENEVENT");
                     more.Add("1");
                 }
-                if (SENDatails.Student.SENGiftEvents.Value.Count > 0)
+                if (senDetails.Student.SENGiftEvents.Value.Count > 0)
                 {
                     names.Add("SEN Gifted Events");
                     ids.Add("SENGIFTEVENT");
                     more.Add("1");
                 }
-                if (SENDatails.Student.SENGiftProvisions.Value.Count > 0)
+                if (senDetails.Student.SENGiftProvisions.Value.Count > 0)
                 {
                     names.Add("SEN Gifted Provision");
                     ids.Add("SENGIFTPROV");
@@ -1708,7 +1705,7 @@ namespace SIMSInterface
                 {
                     // Display text is the description, three spaces, then the date as dd/MM/yyyy.
                     // For example, "Asthma   05/03/2021".
-                    names.Add(((object)element.ConditionDescription).ToString() + "   " + element.InformationReceivedOn.ToString("dd/MM/yyyy"));
+                    names.Add(element.ConditionDescription.ToString() + "   " + element.InformationReceivedOn.ToString("dd/MM/yyyy"));
                     ids.Add(element.PerMedicalConditionId.ToString());
                 }
             }
@@ -1716,7 +1713,7 @@ namespace SIMSInterface
             {
                 foreach (StudentMedicalEvent element in student.Student.MedicalEvents.Value)
                 {
-                    names.Add(element.EventDate.ToString("dd/MM/yyyy") + "   " + ((object)element.EventDescription).ToString());
+                    names.Add(element.EventDate.ToString("dd/MM/yyyy") + "   " + element.EventDescription.ToString());
                     ids.Add(element.PerMedicalEventId.ToString());
                 }
             }
@@ -1729,7 +1726,7 @@ namespace SIMSInterface
                 {
                     // Exclusions show start and end dates, then the reason. For example,
                     // "01/02/2021 - 03/02/2021   " followed by the reason.
-                    names.Add(exclusion.StartDate.ToString("dd/MM/yyyy") + " - " + exclusion.EndDate.ToString("dd/MM/yyyy") + "   " + ((object)exclusion.ExclusionReason).ToString());
+                    names.Add(exclusion.StartDate.ToString("dd/MM/yyyy") + " - " + exclusion.EndDate.ToString("dd/MM/yyyy") + "   " + exclusion.ExclusionReason.ToString());
                     ids.Add(exclusion.ExclusionId.ToString());
                 }
             }
@@ -1740,10 +1737,10 @@ namespace SIMSInterface
                 studentBehaviourInfo.LoadBehaviourDetails(StudentIDEntity);
                 // Behaviour shows the negative entries and achievements the positive ones, using
                 // the same text layout.
-                foreach (Behaviour student_negativeBehaviour in studentBehaviourInfo.StudentBehaviour.NegativeBehaviours)
+                foreach (Behaviour negativeBehaviour in studentBehaviourInfo.StudentBehaviour.NegativeBehaviours)
                 {
-                    names.Add(student_negativeBehaviour.EventDate.ToString("dd/MM/yyyy") + "    " + student_negativeBehaviour.BehaviourTypeAttribute.Value.Description + "    " + ((object)student_negativeBehaviour.Description).ToString());
-                    ids.Add(student_negativeBehaviour.ID.ToString());
+                    names.Add(negativeBehaviour.EventDate.ToString("dd/MM/yyyy") + "    " + negativeBehaviour.BehaviourTypeAttribute.Value.Description + "    " + negativeBehaviour.Description.ToString());
+                    ids.Add(negativeBehaviour.ID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "ACHIEVE") == 0)
@@ -1751,82 +1748,82 @@ namespace SIMSInterface
                 MaintainBehaviourDetails studentBehaviourInfo = new MaintainBehaviourDetails();
                 IIDEntity StudentIDEntity = new PersonID(pupilId);
                 studentBehaviourInfo.LoadBehaviourDetails(StudentIDEntity);
-                foreach (Behaviour student_positiveBehaviour in studentBehaviourInfo.StudentBehaviour.PositiveBehaviours)
+                foreach (Behaviour positiveBehaviour in studentBehaviourInfo.StudentBehaviour.PositiveBehaviours)
                 {
-                    names.Add(student_positiveBehaviour.EventDate.ToString("dd/MM/yyyy") + "    " + student_positiveBehaviour.BehaviourTypeAttribute.Value.Description + "    " + ((object)student_positiveBehaviour.Description).ToString());
-                    ids.Add(student_positiveBehaviour.ID.ToString());
+                    names.Add(positiveBehaviour.EventDate.ToString("dd/MM/yyyy") + "    " + positiveBehaviour.BehaviourTypeAttribute.Value.Description + "    " + positiveBehaviour.Description.ToString());
+                    ids.Add(positiveBehaviour.ID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENREVW") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity, System.DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENReviews.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity, System.DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENReviews.Value.Count; i++)
                 {
-                    SENReview SENReviews = studentMSENDatails.Student.SENReviews.Item(i);
-                    names.Add(SENReviews.StartDateTime.ToString("dd/MM/yyyy") + "    " + SENReviews.ReviewType.Description + "  " + SENReviews.ReviewStatus.Description);
-                    ids.Add(SENReviews.ReviewID.ToString());
+                    SENReview review = senDetails.Student.SENReviews.Item(i);
+                    names.Add(review.StartDateTime.ToString("dd/MM/yyyy") + "    " + review.ReviewType.Description + "  " + review.ReviewStatus.Description);
+                    ids.Add(review.ReviewID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENSTMT") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity,System.DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENStatements.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity,System.DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENStatements.Value.Count; i++)
                 {
-                    SENStatement SENStatements = studentMSENDatails.Student.SENStatements.Item(i);
-                    names.Add(SENStatements.AssessmentRequestDate.ToString("dd/MM/yyyy") + "    " + SENStatements.StatutoryAssessmentAgreed.Description);
-                    ids.Add(SENStatements.StatementID.ToString());
+                    SENStatement statement = senDetails.Student.SENStatements.Item(i);
+                    names.Add(statement.AssessmentRequestDate.ToString("dd/MM/yyyy") + "    " + statement.StatutoryAssessmentAgreed.Description);
+                    ids.Add(statement.StatementID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENPROV") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity, DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENProvisions.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity, DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENProvisions.Value.Count; i++)
                 {
-                    SENProvision SENProvisions = studentMSENDatails.Student.SENProvisions.Item(i);
-                    names.Add(SENProvisions.ProvisionType.Description + "   " + SENProvisions.StartDate.ToString("dd/MM/yyyy"));
-                    ids.Add(SENProvisions.ProvisionID.ToString());
+                    SENProvision provision = senDetails.Student.SENProvisions.Item(i);
+                    names.Add(provision.ProvisionType.Description + "   " + provision.StartDate.ToString("dd/MM/yyyy"));
+                    ids.Add(provision.ProvisionID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENEVENT") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity,System.DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENEvents.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity,System.DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENEvents.Value.Count; i++)
                 {
-                    SENEvent SENEvents = studentMSENDatails.Student.SENEvents.Item(i);
-                    names.Add(SENEvents.EventDate.ToString("dd/MM/yyyy") + "   " + SENEvents.EventType.Description + "   " + SENEvents.Comments);
-                    ids.Add(SENEvents.EventID.ToString());
+                    SENEvent senEvent = senDetails.Student.SENEvents.Item(i);
+                    names.Add(senEvent.EventDate.ToString("dd/MM/yyyy") + "   " + senEvent.EventType.Description + "   " + senEvent.Comments);
+                    ids.Add(senEvent.EventID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENGIFTEVENT") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity,System.DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENGiftEvents.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity,System.DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENGiftEvents.Value.Count; i++)
                 {
-                    SENEvent SENEvents = studentMSENDatails.Student.SENGiftEvents.Item(i);
-                    names.Add(SENEvents.EventDate.ToString("dd/MM/yyyy") + "   " + SENEvents.EventType.Description + "   " + SENEvents.Comments);
-                    ids.Add(SENEvents.EventID.ToString());
+                    SENEvent senEvent = senDetails.Student.SENGiftEvents.Item(i);
+                    names.Add(senEvent.EventDate.ToString("dd/MM/yyyy") + "   " + senEvent.EventType.Description + "   " + senEvent.Comments);
+                    ids.Add(senEvent.EventID.ToString());
                 }
             }
             else if (String.Compare(masterCatagory, "SENGIFTPROV") == 0)
             {
-                SIMS.Processes.EditSENStudent studentMSENDatails = new EditSENStudent();
+                SIMS.Processes.EditSENStudent senDetails = new EditSENStudent();
                 IIDEntity StudentSummaryEntity = new Person(pupilId);
-                studentMSENDatails.Load(StudentSummaryEntity,System.DateTime.Now);
-                for (int i = 0; i < studentMSENDatails.Student.SENGiftProvisions.Value.Count; i++)
+                senDetails.Load(StudentSummaryEntity,System.DateTime.Now);
+                for (int i = 0; i < senDetails.Student.SENGiftProvisions.Value.Count; i++)
                 {
-                    SENProvision SENProvisions = studentMSENDatails.Student.SENGiftProvisions.Item(i);
-                    names.Add(SENProvisions.ProvisionType.Description + "   " + SENProvisions.StartDate.ToString("dd/MM/yyyy"));
-                    ids.Add(SENProvisions.ProvisionID.ToString());
+                    SENProvision provision = senDetails.Student.SENGiftProvisions.Item(i);
+                    names.Add(provision.ProvisionType.Description + "   " + provision.StartDate.ToString("dd/MM/yyyy"));
+                    ids.Add(provision.ProvisionID.ToString());
                 }
             }
 
@@ -1850,8 +1847,7 @@ namespace SIMSInterface
 
         /// <summary>
         /// Lists the pupil's correspondence contacts in three columns: title, forename, surname.
-        /// The list called ids holds the surnames. An empty name or title is sent as "", which
-        /// keeps the three columns the same length.
+        /// An empty name or title is sent as "", which keeps the three columns the same length.
         /// </summary>
         private ListRecords[] GetPupilContacts(int pupilId)
         {
@@ -1860,7 +1856,7 @@ namespace SIMSInterface
             list[0].Values = new Column[3];
             list[0].Values[0] = new Column();
             
-            ArrayList ids = new ArrayList();
+            ArrayList surnames = new ArrayList();
             ArrayList titles = new ArrayList();
             ArrayList forenames = new ArrayList();
 
@@ -1887,12 +1883,12 @@ namespace SIMSInterface
                                 forenames.Add("");
 
                             if (!string.IsNullOrEmpty(editContact.Contact.Surname))
-                                ids.Add(editContact.Contact.Surname.ToString());
+                                surnames.Add(editContact.Contact.Surname.ToString());
                             else
-                                ids.Add("");
+                                surnames.Add("");
 
                             if (editContact.Contact.Title != null)
-                                titles.Add(((object)editContact.Contact.Title).ToString());
+                                titles.Add(editContact.Contact.Title.ToString());
                             else
                                 titles.Add("");
                         }
@@ -1913,7 +1909,7 @@ namespace SIMSInterface
                         list[0].Values[j].Values = (String[])forenames.ToArray(typeof(String));
                         break;
                     case 2:
-                        list[0].Values[j].Values = (String[])ids.ToArray(typeof(String));
+                        list[0].Values[j].Values = (String[])surnames.ToArray(typeof(String));
                         break;
                 }
             }
@@ -2007,7 +2003,7 @@ namespace SIMSInterface
 
                 try
                 {
-                    IIDEntity Person = new Person(idPerson);
+                    IIDEntity person = new Person(idPerson);
                     Document doc = null;
                     IDocumentLinkedEntity linkedEntity = null;
                     DocumentLinkedEntitys LinkedEntitys = null;
@@ -2020,46 +2016,46 @@ namespace SIMSInterface
                         case 3: //Student
                             if (catagory.Equals("SENGIFTPROV") || catagory.Equals("SENGIFTEVENT"))
                             {
-                                EditSENStudent StudentMSENDatails = new EditSENStudent();
-                                StudentMSENDatails.Load(Person, DateTime.Now);
+                                EditSENStudent senDetails = new EditSENStudent();
+                                senDetails.Load(person, DateTime.Now);
 
                                 if (catagory.Equals("SENGIFTPROV"))
                                 {
-                                    EditSENProvision SENProvisions = null;
+                                    EditSENProvision editProvision = null;
                                     // The loop stops at the first record whose id equals subId,
-                                    // because the match makes SENProvisions non-null.
-                                    for (int p = 0; p < StudentMSENDatails.Student.SENGiftProvisions.Value.Count && SENProvisions == null; p++)
+                                    // because the match makes editProvision non-null.
+                                    for (int p = 0; p < senDetails.Student.SENGiftProvisions.Value.Count && editProvision == null; p++)
                                     {
-                                        SENProvision temp = (SENProvision)StudentMSENDatails.Student.SENGiftProvisions.Value[p];
+                                        SENProvision temp = (SENProvision)senDetails.Student.SENGiftProvisions.Value[p];
                                         if (temp.ProvisionID == subId)
                                         {
-                                            SENProvisions = new EditSENProvision(StudentMSENDatails.Student, temp);
+                                            editProvision = new EditSENProvision(senDetails.Student, temp);
                                         }
                                     }
-                                    doc = SENProvisions.Provision.CreateNewDocument();
-                                    linkedEntity = SENProvisions.Provision;
+                                    doc = editProvision.Provision.CreateNewDocument();
+                                    linkedEntity = editProvision.Provision;
                                 }
                                 else
                                 {
-                                    EditSENEvent SENEvent = null;
+                                    EditSENEvent editEvent = null;
                                     // Same search as for provisions, but over gifted events,
                                     // matched on EventID.
-                                    for (int p = 0; p < StudentMSENDatails.Student.SENGiftEvents.Value.Count && SENEvent == null; p++)
+                                    for (int p = 0; p < senDetails.Student.SENGiftEvents.Value.Count && editEvent == null; p++)
                                     {
-                                        SENEvent temp = (SENEvent)StudentMSENDatails.Student.SENGiftEvents.Value[p];
+                                        SENEvent temp = (SENEvent)senDetails.Student.SENGiftEvents.Value[p];
                                         if (temp.EventID == subId)
                                         {
-                                            SENEvent = new EditSENEvent(StudentMSENDatails.Student, temp);
+                                            editEvent = new EditSENEvent(senDetails.Student, temp);
                                         }
                                     }
-                                    doc = SENEvent.Event.CreateNewDocument();
-                                    linkedEntity = SENEvent.Event;
+                                    doc = editEvent.Event.CreateNewDocument();
+                                    linkedEntity = editEvent.Event;
                                 }
                             }
                             else
                             {
                                 EditStudentInformation student = new EditStudentInformation();
-                                student.Load(Person, System.DateTime.Now);
+                                student.Load(person, System.DateTime.Now);
                                 // The main entity is rebuilt from the linked entity's id and its
                                 // entity type code. That keeps MainEntity and linkedEntity
                                 // pointing at the same person record.
@@ -2074,7 +2070,7 @@ namespace SIMSInterface
                             break;
                         case 1: //Contact
                             EditContact contact = new EditContact();
-                            contact.Populate(Person);
+                            contact.Populate(person);
                             linkedEntity = new DocumentLinkedEntity(contact.Contact.PersonID, "PERSON");
                             LinkedEntitys = new DocumentLinkedEntitys();
                             LinkedEntitys.MainEntity = new DocumentLinkedEntity(linkedEntity.ID, linkedEntity.EntityType.CodeAttribute.Value);
