@@ -99,7 +99,7 @@ namespace UpdateManagedScanDesktop
             }
             catch (Exception err)
             {
-                Extension.LogToFile("Information: " + err.Message.ToString());
+                Extension.LogToFile("Information: " + err.Message);
             }
             
             //don't update by default
@@ -120,7 +120,7 @@ namespace UpdateManagedScanDesktop
             node = currentDoc.SelectSingleNode("configuration//demoData");
             // Both demoData and simsPath elements must exist. If either is missing, node is null
             // and reading InnerText throws.
-            String demo = node.InnerText.ToString();
+            String demo = node.InnerText;
             
             //if flag is not 0, it's 1. 
             bool isDemo = false;
@@ -132,7 +132,7 @@ namespace UpdateManagedScanDesktop
 
             //now get the sims path.
             node = currentDoc.SelectSingleNode("configuration//simsPath");
-            path = node.InnerText.ToString();
+            path = node.InnerText;
 
             //demoflag was found to be '1' on the config.xml, so dont update.
             if (isDemo == true)
@@ -168,12 +168,11 @@ namespace UpdateManagedScanDesktop
 
 
                     //begin read of SIMS assembly versions so we know whether the app.config needs updating
-                    bool isMatch = false;
                     string tname = "";
                     string tver = "";
                     string tPath = "";
-                    System.Version thisVersion = new System.Version();
-                    System.Version simsVersion = new System.Version();
+                    System.Version dllVersion = new System.Version();
+                    System.Version configVersion = new System.Version();
 
                     // Reads in document order. Each assemblyIdentity sets tname, and the following
                     // codeBase is checked against that name. The pairs must therefore appear
@@ -207,10 +206,10 @@ namespace UpdateManagedScanDesktop
                                     // Version strings that fail to parse skip this entry silently.
                                     try
                                     {
-                                        thisVersion = new System.Version(System.Diagnostics.FileVersionInfo.GetVersionInfo(path + "\\" + tname + ".dll").FileVersion);
-                                        simsVersion = new System.Version(tver);
+                                        dllVersion = new System.Version(System.Diagnostics.FileVersionInfo.GetVersionInfo(path + "\\" + tname + ".dll").FileVersion);
+                                        configVersion = new System.Version(tver);
 
-                                        if (simsVersion < thisVersion || !File.Exists(tPath))
+                                        if (configVersion < dllVersion || !File.Exists(tPath))
                                         {
                                             update = true;
                                             break;
@@ -461,7 +460,7 @@ namespace UpdateManagedScanDesktop
             }
             catch ( Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 fail = true;
             }
 
