@@ -122,9 +122,9 @@ namespace ManagedScanDesktop
             cbDocType.Text = "";
             if (personType != 5)
             {                
-                        // Sorting is turned off before binding, because folder mode leaves it on
-                        // and a bound combo box cannot be sorted.
-                        cbDocType.Sorted = false;
+                // Sorting is turned off before binding, because folder mode leaves it on
+                // and a bound combo box cannot be sorted.
+                cbDocType.Sorted = false;
                 foreach (KeyValuePair<string, string> kvp in smsSetupData.DocumentTypes)
                 {
                     dt.Rows.Add(kvp.Key, kvp.Value);

@@ -48,7 +48,7 @@ namespace ManagedScanDesktop {
 
         DataTable dtFolders = new DataTable();
 
-        int IntValueCount = 0;
+        int loginCount = 0;
 
         private bool scannerFile = false;
 
@@ -199,10 +199,10 @@ namespace ManagedScanDesktop {
 
             attachingFile = OutputDragDrop;
 
-            Thread parameterThreadTest = new Thread(ParameterThreadLoop);
-            parameterThreadTest.IsBackground = true;
-            parameterThreadTest.Name = "parameterThread";
-            parameterThreadTest.Start();
+            Thread parameterThread = new Thread(ParameterThreadLoop);
+            parameterThread.IsBackground = true;
+            parameterThread.Name = "parameterThread";
+            parameterThread.Start();
 
             contextMenuBase = new ContextMenuStrip();
             contextMenuBase.Opening += new CancelEventHandler(cms_Opening);
@@ -245,7 +245,7 @@ namespace ManagedScanDesktop {
                 if (parametersWaiting) {
                     string[] paramsReference = parameters;
                     foreach (string file in paramsReference) {
-                        Invoke((AttachingFile)attachingFile, new object[] { file });
+                        Invoke(attachingFile, new object[] { file });
                     }
                     parameters = null;
                     parametersWaiting = false;
@@ -336,12 +336,11 @@ namespace ManagedScanDesktop {
                             btnSelectAll.Visible = false;
                             if ((selectdestination.PersonType == 3 || selectdestination.PersonType == 4) && selectPerson.PersonIDs.Count == 1) {
                                 int personID = Convert.ToInt32(selectPerson.PersonIDs[0]);
-                                SimsBridgeInterface.PupilInformation pupilInformation = plug.Instance.GetPupilInformation(Convert.ToInt32(personID));
+                                SimsBridgeInterface.PupilInformation pupilInformation = plug.Instance.GetPupilInformation(personID);
 
                                 string selectedPerson = pupilInformation.Forename + " " + pupilInformation.Surname;
                                 if (selectedPerson.Length > 20) {
-                                    string temp = selectedPerson.Substring(0, 19);
-                                    selectedPerson = temp + "...";
+                                    selectedPerson = selectedPerson.Substring(0, 19) + "...";
                                 }
                                 documentDetails.setupData = setupData;
                                 documentDetails.Setup(plug, selectdestination.PersonType);
@@ -565,7 +564,7 @@ namespace ManagedScanDesktop {
                 loginBool = false;
             }
             empForm.Dispose();
-            IntValueCount++;
+            loginCount++;
             
             AuthenticationCheck();
         }
@@ -1642,7 +1641,7 @@ namespace ManagedScanDesktop {
 
                                 string docSummary = null;
                                 string docNotes = null;
-                                string doEtc = null;
+                                string docStatus = null;
 
                                 switch (selectdestination.PersonType) {
                                     case 0:
@@ -1668,13 +1667,13 @@ namespace ManagedScanDesktop {
                                         break;
                                 }
                                 personID = id;
-                                doEtc = documentDetails.docStatus;
+                                docStatus = documentDetails.docStatus;
                                 docType = documentDetails.DocType.ToString();
                                 docSummary = documentDetails.Summary.ToString();
                                 docNotes = documentDetails.Notes.ToString();
                                 try {
                                     using(new INVU.API.CallContextStore()){
-                                        plug.Instance.AddDocuments(new int[] {personID}, personType, docCategory, docSubCat, docType, docNotes, docSummary, SimsBridgeInterface.SummaryAppendOptions.None, doEtc, (new string[] {file}));
+                                        plug.Instance.AddDocuments(new int[] {personID}, personType, docCategory, docSubCat, docType, docNotes, docSummary, SimsBridgeInterface.SummaryAppendOptions.None, docStatus, (new string[] {file}));
                                     }
 
                                     if (dragDropFiles.ContainsKey(file)) dragDropFiles.Remove(file);
@@ -2528,7 +2527,7 @@ namespace ManagedScanDesktop {
         private void AddHotfolderSection(Dictionary<string, FileInfo> attachedFiles, ContextMenuStrip parent) {
             try {
                 if (attachedFiles.Count >= 1) {
-                    ToolStripMenuItem header = new ToolStripMenuItem("Hot Folder Files", (Image)null, (EventHandler)null, "hotHead");
+                    ToolStripMenuItem header = new ToolStripMenuItem("Hot Folder Files", null, null, "hotHead");
                     header.Font = new Font("Microsoft Sans Serif", 9f, FontStyle.Bold);
                     parent.Name = "hotItem";
                     parent.Items.Add(header);
@@ -2550,7 +2549,7 @@ namespace ManagedScanDesktop {
         private void AddDropfolderSection(Dictionary<string, FileInfo> attachedFiles, ContextMenuStrip parent) {
             try {
                 if (attachedFiles.Count >= 1) {
-                    ToolStripMenuItem header = new ToolStripMenuItem("Dropped Files", (Image)null, (EventHandler)null, "droppedHead");
+                    ToolStripMenuItem header = new ToolStripMenuItem("Dropped Files", null, null, "droppedHead");
                     header.Font = new Font("Microsoft Sans Serif", 9f, FontStyle.Bold);
                     parent.Name = "dropItem";
                     parent.Items.Add(header);

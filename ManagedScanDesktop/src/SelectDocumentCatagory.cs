@@ -166,9 +166,6 @@ namespace ManagedScanDesktop
             // A DateTime value type makes the sort below order by date rather than by text.
             dgDocLocation.Columns[2].ValueType = typeof(System.DateTime);
 
-
-            int SupplierID = supplierID;
-
             // connect to invoice db and search data using SupplierID
             try
             {
@@ -179,7 +176,7 @@ namespace ManagedScanDesktop
                 // leaves any rows read so far in the grid.
                 conn.Open();
                 SqlCommand oCmd = new SqlCommand(sSql, conn);
-                oCmd.Parameters.Add("@clientid", System.Data.SqlDbType.Int).Value = SupplierID;
+                oCmd.Parameters.Add("@clientid", System.Data.SqlDbType.Int).Value = supplierID;
                 SqlDataReader dr = oCmd.ExecuteReader();
 
                 while (dr.Read())

@@ -450,14 +450,12 @@ namespace ManagedScanDesktop
         /// <param name="e">Event</param>
         private void btnCheckServiceURL_Click(object sender, EventArgs e)
         {
-            string test = null;
-
             try
             {
-                AuthService.AuthService x = new AuthService.AuthService();
+                AuthService.AuthService service = new AuthService.AuthService();
                 //Change URL for user
-                x.Url = tbAuthUrl.Text;
-                test = x.Initialize();
+                service.Url = tbAuthUrl.Text;
+                service.Initialize();
                 //Indicate that connection was made and confirm that it works
                 MessageBox.Show("Connection Made", "Test Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 
@@ -632,7 +630,7 @@ namespace ManagedScanDesktop
                     //Load dlls from folder!
                     pluginManagment.FindPlugins(Application.StartupPath+@"\Dlls\");
                     Types.AvailablePlugin apiplugin = pluginManagment.AvailablePlugins.Find("InvuInterfacePlugin");
-                    api = (IInvuInterface)apiplugin.Instance;
+                    api = apiplugin.Instance;
                     
 
                    
