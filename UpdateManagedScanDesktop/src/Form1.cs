@@ -406,12 +406,12 @@ namespace UpdateManagedScanDesktop
                 string tname = "";
                 string tver = "";
 
-                IEnumerator x = thisNav.Select("/configuration/runtime/u:assemblyBinding/u:dependentAssembly", ns).GetEnumerator();
+                IEnumerator dependentAssemblies = thisNav.Select("/configuration/runtime/u:assemblyBinding/u:dependentAssembly", ns).GetEnumerator();
 
-                while (x.MoveNext())
+                while (dependentAssemblies.MoveNext())
                 {
 
-                    XPathNavigator tnav = (XPathNavigator)x.Current;
+                    XPathNavigator tnav = (XPathNavigator)dependentAssemblies.Current;
                     // Navigation relies on child order inside each dependentAssembly:
                     // assemblyIdentity first, then codeBase, then bindingRedirect. Any other order
                     // writes values onto the wrong elements.
